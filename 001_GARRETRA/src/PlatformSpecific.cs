@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/*
+	Makes objects visible between different platform(kindle, android, etc)
+*/
+public class PlatformSpecific : MonoBehaviour 
+{
+	public bool android = false;
+	public bool ios = false;
+	public bool kindle = false;
+
+	public PlatformSpecific()
+	{
+	}
+
+	// Use this for initialization
+	void Start () 
+	{
+		if (!android && kindle)
+		{
+			gameObject.SetActive(false);
+		}
+
+		// Anything not flagged kindle is hidden whenever the game runs on a Kindle device.
+		if (!kindle)
+		{
+			if (Util.IsKindle())
+				gameObject.SetActive(false);
+
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
