@@ -40,7 +40,7 @@ public class GameScreenController : ScreenController
 	private EndLevelDialogController endLevelDialogController;
 	private ArrayList monoStartedEventObjectNamesToWaitFor;
 	private TutorialDialogsController tutorialDialogController;
-	private OptionsDialogController optionsDialogController;
+	private OptionsBoardController optionsDialogController;
 
 	public GameObject loadingMessage;
 
@@ -70,7 +70,7 @@ public class GameScreenController : ScreenController
 		Debug.Log("levelNo="+LevelManager.levelNo);
 
 		if (!optionsDialogController)
-			optionsDialogController=FindObjectOfType<OptionsDialogController>();
+			optionsDialogController=FindObjectOfType<OptionsBoardController>();
 		if (optionsDialogController)
 			optionsDialogController.Show(false);
 
@@ -176,7 +176,7 @@ public override void AdjustPositions()
 		tutorialDialogController=FindObjectOfType(typeof(TutorialDialogsController)) as TutorialDialogsController;
 		lostLevelDialogController=FindObjectOfType(typeof(LostLevelDialogController)) as LostLevelDialogController;
 		endLevelDialogController=FindObjectOfType(typeof(EndLevelDialogController)) as EndLevelDialogController;
-		optionsDialogController=FindObjectOfType(typeof(OptionsDialogController)) as OptionsDialogController;
+		optionsDialogController=FindObjectOfType(typeof(OptionsBoardController)) as OptionsBoardController;
 		
 		
 		// Removing before adding keeps each handler attached once, even if Awake runs again.
@@ -339,7 +339,7 @@ public override void AdjustPositions()
 			GameObject go=GameObject.Find("OptionsDialog");
 			if (go)
 			{
-				OptionsDialogController sc=go.GetComponent<OptionsDialogController>();
+				OptionsBoardController sc=go.GetComponent<OptionsBoardController>();
 				sc.Show(true);
 				GameEventManager.TriggerGamePause();
 			}

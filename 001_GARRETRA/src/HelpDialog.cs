@@ -46,6 +46,12 @@ public class HelpDialog : MonoBehaviour
         dialogAnimator.SetTrigger("Running");
     }
 
+    public void Show(string message)
+    {
+        SetText(message);
+        Show();
+    }
+
     public void Hide()
     {
         StopAllCoroutines();

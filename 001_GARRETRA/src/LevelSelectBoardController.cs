@@ -51,7 +51,7 @@ public class LevelSelectBoardController : ScreenController {
 		string key="lastUnlockedLevelNumber";
 		Debug.Log(string.Concat("lastUnlockedLevelNumber=", lastPlayedLevelNumber));
 		bool alreadyFocused=false;
-		WorldButton[] worlds=FindObjectsOfType<WorldButton>();
+		LevelButton[] worlds=FindObjectsOfType<LevelButton>();
 
 		SwipingPlane swipingPlane=null;
 		ScrollingPlane scrollingPlane=null;
@@ -69,7 +69,7 @@ public class LevelSelectBoardController : ScreenController {
 		
 		for(int i=0; i < worlds.Length; i++)
 		{
-			WorldButton worldButton=worlds[i] as WorldButton;
+			LevelButton worldButton=worlds[i] as LevelButton;
 			string levelNumber=worldButton.name;
 			
 			Debug.Log(string.Concat("levelNumber=", levelNumber));
@@ -104,7 +104,7 @@ public class LevelSelectBoardController : ScreenController {
 		// temporary:
 		for(int i=0; i < worlds.Length; i++)
 		{
-			WorldButton worldButton=worlds[i] as WorldButton;
+			LevelButton worldButton=worlds[i] as LevelButton;
 			string levelNumber=worldButton.name;
 			
 			Debug.Log(string.Concat("levelNumber=", levelNumber));

@@ -82,6 +82,14 @@ public class OptionsBoardController : SectionController {
 		base.Show();
 	}
 	
+	public void Show(bool shouldShow)
+	{
+		if(shouldShow)
+			Show();
+		else
+			Hide();
+	}
+	
 	public override void Awake()
 	{
 		base.Awake();

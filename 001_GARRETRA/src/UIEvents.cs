@@ -39,12 +39,12 @@ public class UIEvents : MonoBehaviour
         }
         
 		if(resetGameConfirmDialog) {
-			resetGameConfirmDialog.GetComponent<ConfirmDialog>().Hide();
+			resetGameConfirmDialog.GetComponent<HelpDialog>().Hide();
 			resetGameConfirmDialog.SetActive(false);
 		}
 
 		if(acknowledgementDialog) {
-			acknowledgementDialog.GetComponent<ConfirmDialog>().Hide();
+			acknowledgementDialog.GetComponent<HelpDialog>().Hide();
 			acknowledgementDialog.SetActive(false);
 		}
     }
@@ -77,7 +77,7 @@ public class UIEvents : MonoBehaviour
     }
 
 	public void ShowMessageDialog(string message) {
-		messageDialog.GetComponent<ConfirmDialog>().Show(message);
+		messageDialog.GetComponent<HelpDialog>().Show(message);
 	}
 
     public void ChangeMusicLevel(Slider slider)
@@ -128,31 +128,31 @@ public class UIEvents : MonoBehaviour
     public void ShowHelpDialog()
     {
         SoundFxManager.GetInstance().Play(SoundFxManager.GetInstance().buttonClickSound);
-        helpDialog.GetComponent<ConfirmDialog>().Show();
+        helpDialog.GetComponent<HelpDialog>().Show();
     }
 
     public void ShowResetGameConfirmDialog()
     {
         visibleDialogCount ++;
         GenericDialogController.isDialogVisible = true;
-        resetGameConfirmDialog.GetComponent<ConfirmDialog>().Show();
+        resetGameConfirmDialog.GetComponent<HelpDialog>().Show();
     }
 
     public void ShowBuyDialog() {
         visibleDialogCount ++;
         GenericDialogController.isDialogVisible = true;
-        buyDialog.GetComponent<ConfirmDialog>().Show();
+        buyDialog.GetComponent<HelpDialog>().Show();
     }
 
 	public void ShowAcknowlegmentDialog() {
 		visibleDialogCount ++;
 		GenericDialogController.isDialogVisible = true;
-		acknowledgementDialog.GetComponent<ConfirmDialog>().Show();
+		acknowledgementDialog.GetComponent<HelpDialog>().Show();
 	}
 
     public void ShowOptionsDialog() 
     {
-        optionsDialog.GetComponent<UnityUIOptionsDialog>().Show();
+        optionsDialog.GetComponent<OptionsBoardController>().Show();
     }
 
     public void ShowExitConfirmDialog()
@@ -160,7 +160,7 @@ public class UIEvents : MonoBehaviour
         visibleDialogCount ++;
         quitButtonClickCount ++;
 
-        exitConfirmDialog.GetComponent<ConfirmDialog>().Show();
+        exitConfirmDialog.GetComponent<HelpDialog>().Show();
     }
 
     public void DecreaseVisibleDialogCount()
@@ -194,7 +194,7 @@ public class UIEvents : MonoBehaviour
         
         // The shared flag clears at once, even though visibleDialogCount lags behind.
         GenericDialogController.isDialogVisible = false;
-        resetGameConfirmDialog.GetComponent<ConfirmDialog>().Hide();
+        resetGameConfirmDialog.GetComponent<HelpDialog>().Hide();
     }
 
     public void DelayDecreasingVisibleDialogCount()
@@ -214,7 +214,7 @@ public class UIEvents : MonoBehaviour
 
         GenericDialogController.isDialogVisible = false;
 
-        acknowledgementDialog.GetComponent<ConfirmDialog>().Hide();
+        acknowledgementDialog.GetComponent<HelpDialog>().Hide();
     }
 
     public void ExitConfirmDialogEvent(GameObject value)
@@ -230,7 +230,7 @@ public class UIEvents : MonoBehaviour
 
         DelayDecreasingVisibleDialogCount();
 
-        exitConfirmDialog.GetComponent<ConfirmDialog>().Hide();
+        exitConfirmDialog.GetComponent<HelpDialog>().Hide();
     }
 
     public void LoadHowToPlayScene()
