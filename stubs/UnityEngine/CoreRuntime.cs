@@ -75,7 +75,7 @@ namespace UnityEngine
 
     static readonly List<GameObject> built = new List<GameObject>();
 
-    internal static IEnumerable<GameObject> LiveObjects()
+    public static IEnumerable<GameObject> LiveObjects()
     {
       return objects.Where(go => !go.destroyed && !go.isPrefab).ToList();
     }
