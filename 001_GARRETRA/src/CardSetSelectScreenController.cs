@@ -93,5 +93,9 @@ public class CardSetSelectScreenController:ScreenController
 		{
 			Application.LoadLevel("WorldSelectScene");
 		}
+		if (button.name == "RandomToggle")
+		{
+			LevelManager.shouldDoRandomAlgorithm = ((ToggleButton)button).IsOn();
+		}
 	}
 }

@@ -12,6 +12,7 @@ public class DifficultyButton : GenericButton  {
     
     public override void Start() {
         base.Start();
+        UpdateWinRate();
     }
 
     /// <summary>

@@ -344,6 +344,11 @@ public override void AdjustPositions()
 				GameEventManager.TriggerGamePause();
 			}
 		}
+		if (button.name=="CloseOptionsDialogButton")
+		{
+			GameEventManager.TriggerGameUnpause();
+			optionsDialogController.Show(false);
+		}
 		if (button.name=="HelpButton")
 		{
 			HelpBoardController sc=FindObjectOfType<HelpBoardController>();
@@ -502,7 +507,8 @@ public override void AdjustPositions()
 	
 	public void ShowLostLevelDialogAfterDelay()
 	{
-		GameObject.Find("OptionsButton").SetActive(false);
+		if (GameObject.Find("OptionsButton"))
+			GameObject.Find("OptionsButton").SetActive(false);
 		lostLevelDialogController.Show(true, false);
 	}
 }

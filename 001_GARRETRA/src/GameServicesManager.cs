@@ -67,6 +67,7 @@ public class GameServicesManager : MonoBehaviour
             return;
         }
 
+        gameServiceProxy = GetComponent<GameServicesProxy>();
         Debug.Log("GameServicesManager Assigning instance");
         Debug.Log("GameServicesManager Assigning instance SystemInfo.deviceModel=" + SystemInfo.deviceModel);
         if(gameServiceProxy)

@@ -315,13 +315,12 @@ public class GameUI : MonoBehaviour
         {
             tileStatObject.SetActive(false);
         }
-
-        HideBar();
     }
 
     public virtual void ShowBar()
     {
-        AdjustPosition();
+        // AdjustPosition calls back here while the bar is visible, so it runs only from hidden.
+        if (!isVisible) AdjustPosition();
         isVisible = true;
         // Exactly one of the two movable buttons is active, chosen by the flag.
         hideMovableButton.gameObject.SetActive(!isShowMovableButtonActive);

@@ -38,6 +38,8 @@ public class HelpDialog : MonoBehaviour
 
     public void Show()
     {
+        // UIEvents deactivates its dialogs in Start; an inactive Animator would not play.
+        gameObject.SetActive(true);
         if (dialogAnimator == null)
         {
             return;

@@ -133,7 +133,6 @@ public class LevelButton : RubberButton
             isUnlocked = LevelManager.IsUnlocked (levelNo);
         }
 
-        isUnlocked = true;
 		// A LockIcon child is required here and in PlayUnlockSequence.
 		GameObject lockIcon = transform.Find ("LockIcon").gameObject;
 

@@ -51,6 +51,11 @@ public class SoundFxManager : MonoBehaviour
 		PlayerPrefs.SetFloat("soundVolume", globalVolume);
 	}
 
+	// Sent by the volume sliders with a value from 0 to 100.
+	void OnSoundVolumeChanged(float volume){
+		SetGlobalVolume(volume / 100f);
+	}
+
 	public void StopAllSounds(){
 		for (int i=0; i<audioSources.Length; i++){
 			audioSources[i].Stop();

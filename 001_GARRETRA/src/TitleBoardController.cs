@@ -48,6 +48,13 @@ public class TitleBoardController : SectionController
 	public override void Start(){
 		AdjustPositions();
 		Show();
+		// The toggles show the kept sound and music choices; the title screen handles their clicks.
+		if(soundToggleButton) {
+			soundToggleButton.GetComponent<ToggleButton>().SetIsOn(SoundFxManager.GetInstance().IsOn());
+		}
+		if(musicToggleButton) {
+			musicToggleButton.GetComponent<ToggleButton>().SetIsOn(MusicManager.GetInstance().IsOn());
+		}
 	}
 
 	/// <summary>

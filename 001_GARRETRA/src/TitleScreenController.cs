@@ -34,6 +34,7 @@ public class TitleScreenController : ScreenController
 	
 	public virtual void Awake(){
 		Debug.Log("TitleScreenController::Awake");
+		base.Awake();
 		if(GameObject.Find("Fader")){
 			spriteFaderScript = GameObject.Find("Fader").GetComponent<SpriteFaderScript>();
 			spriteFaderScript.FadeOut();
@@ -502,6 +503,14 @@ public class TitleScreenController : ScreenController
 		else 
 		if(button.name == "LeaderboardButton"){
 			OnLeaderboardButtonClicked();
+		}
+		else
+		if(button.name == "SoundToggle"){
+			SoundFxManager.GetInstance().TurnOn(((ToggleButton)button).IsOn());
+		}
+		else
+		if(button.name == "MusicToggle"){
+			MusicManager.GetInstance().TurnOn(((ToggleButton)button).IsOn());
 		}
 	}
 }

@@ -247,6 +247,16 @@ public class UIEvents : MonoBehaviour
         Invoke("LoadWorldsSceneStep2", SoundFxManager.GetInstance().buttonClickSound.length);
     }
 
+    void LoadHowToPlaySceneStep2()
+    {
+        StartCoroutine(LoadSceneAsync("HowToPlayScene"));
+    }
+
+    void LoadWorldsSceneStep2()
+    {
+        StartCoroutine(LoadSceneAsync("WorldSelectScene"));
+    }
+
     public void PlayClickSound()
     {
         SoundFxManager.GetInstance().Play(SoundFxManager.GetInstance().buttonClickSound);

@@ -26,7 +26,7 @@ public static partial class Scenes
     sound.perfectScoreSound3 = Clip("perfectScoreSound3");
     sound.scoreSound = Clip("scoreSound", 0.1f);
     Obj<MusicManager>("MusicManager");
-    Obj<GameServicesManager>("GameServicesManager");
+    Obj<PlatformGameServicesProxy>("GameServicesManager").gameObject.AddComponent<GameServicesManager>();
     Obj<AdMobController>("AdMobController");
   }
 }

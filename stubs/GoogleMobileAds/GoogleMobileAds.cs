@@ -3,6 +3,9 @@
 using System;
 using UnityEngine;
 
+// Loads never fail and no ad leaves the app here, so some events are subscribed to but never raised.
+#pragma warning disable CS0067
+
 namespace GoogleMobileAds.Api
 {
     /// <summary>The SDK entry point; nothing to start here.</summary>

@@ -44,8 +44,13 @@ namespace UnityEngine
     /// <summary>Empties the world: objects, scenes, timers, input, time, screen and the in-memory PlayerPrefs.</summary>
     public static void Reset()
     {
-      foreach (GameObject go in objects) go.destroyed = true;
+      foreach (GameObject go in objects)
+      {
+        go.destroyed = true;
+        foreach (Component c in go.components) c.destroyed = true;
+      }
       objects.Clear();
+      built.Clear();
       scenes.Clear();
       sceneOrder.Clear();
       invokes.Clear();
@@ -146,6 +151,10 @@ namespace UnityEngine
 
     internal static Component AddComponent(GameObject go, Type type)
     {
+      foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+      {
+        if (go.GetComponent(required.m_Type0) == null) AddComponent(go, required.m_Type0);
+      }
       Component c = (Component)Activator.CreateInstance(type, true);
       SceneDefaults(c, 0);
       c.owner = go;
@@ -382,7 +391,7 @@ namespace UnityEngine
 
     internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
     {
-      foreach (Coroutine co in coroutines.Where(co => (owner == null || ReferenceEquals(co.owner, owner)) && which(co)).ToList())
+      foreach (Coroutine co in coroutines.Where(co => (ReferenceEquals(owner, null) || ReferenceEquals(co.owner, owner)) && which(co)).ToList())
       {
         co.done = true;
         coroutines.Remove(co);

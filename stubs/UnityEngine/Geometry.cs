@@ -44,23 +44,17 @@ namespace UnityEngine
             distance = Math.Max(near, 0f);
             return far >= near && far >= 0f;
         }
-
-        public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
     }
 
     /// <summary>A half-line from origin along a unit direction.</summary>
     public struct Ray
     {
-        private Vector3 mDirection;
-
         public Vector3 origin;
-        public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+        public Vector3 direction;
 
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; mDirection = direction.normalized; }
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-        public Vector3 GetPoint(float distance) { return origin + mDirection * distance; }
-
-        public override string ToString() { return "Origin: " + origin + ", Dir: " + mDirection; }
+        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     /// <summary>An infinite plane: points p with Dot(normal, p) + distance == 0.</summary>

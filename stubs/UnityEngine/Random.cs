@@ -4,7 +4,7 @@ namespace UnityEngine
     /// <summary>Unity's Random: int Range excludes max, float Range and value include both ends.</summary>
     public static class Random
     {
-        public static System.Random generator = new System.Random();
+        private static System.Random generator = new System.Random();
 
         public static void InitState(int seed) { generator = new System.Random(seed); }
 

@@ -15,10 +15,5 @@ namespace UnityEngine
         {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
-
-        public override string ToString()
-        {
-            return "(x:" + Vector3.F1(x) + ", y:" + Vector3.F1(y) + ", width:" + Vector3.F1(width) + ", height:" + Vector3.F1(height) + ")";
-        }
     }
 }

@@ -15,6 +15,7 @@ namespace UnityEngine
     public Color color = Color.white;
     public Vector2 mainTextureOffset = Vector2.zero;
     public Vector2 mainTextureScale = Vector2.one;
+    internal Renderer instanceOwner;
 
     internal Material() { name = "Default-Material"; }
 
@@ -48,21 +49,18 @@ namespace UnityEngine
   {
     public Material sharedMaterial = new Material();
     public string sortingLayerName = "Default";
-    Material mOwnMaterial;
 
     public Material material
     {
       get
       {
-        if (mOwnMaterial == null || sharedMaterial != mOwnMaterial)
+        if (sharedMaterial.instanceOwner != this)
         {
-          mOwnMaterial = new Material(sharedMaterial);
-          mOwnMaterial.name = sharedMaterial.name + " (Instance)";
-          sharedMaterial = mOwnMaterial;
+          sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)", instanceOwner = this };
         }
-        return mOwnMaterial;
+        return sharedMaterial;
       }
-      set { sharedMaterial = value; mOwnMaterial = value; }
+      set { sharedMaterial = value; }
     }
   }
 
@@ -163,6 +161,8 @@ namespace UnityEngine
     public Rect rect { get; private set; }
     public Bounds bounds { get; private set; }
 
+    Sprite() { }
+
     public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
     {
       Vector3 size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
@@ -215,15 +215,30 @@ namespace UnityEngine
     public float length = 1f;
   }
 
-  /// <summary>Playback of one clip in a legacy Animation: time in seconds, enabled while it plays.</summary>
+  /// <summary>Playback of one clip in a legacy Animation: time in seconds (scaled), enabled until the clip's end.</summary>
   public class AnimationState
   {
-    public float time;
-    public bool enabled;
     public AnimationClip clip;
+    float mTime;
+    float mSince;
+    bool mEnabled;
+
+    float Running { get { return mTime + Time.time - mSince; } }
+
+    public float time
+    {
+      get { return mEnabled ? Math.Min(Running, clip.length) : mTime; }
+      set { mTime = value; mSince = Time.time; }
+    }
+
+    public bool enabled
+    {
+      get { return mEnabled && Running < clip.length; }
+      set { time = time; mEnabled = value; }
+    }
   }
 
-  /// <summary>Legacy animation: plays its clip by printing a line; time runs on while a state is enabled.</summary>
+  /// <summary>Legacy animation: plays its clip by printing a line; the clip's time runs on while it plays.</summary>
   public class Animation : Behaviour
   {
     public AnimationClip clip;
@@ -257,20 +272,6 @@ namespace UnityEngine
     }
 
     public void Sample() { }
-
-    void Update()
-    {
-      foreach (AnimationState s in mStates.Values)
-      {
-        if (!s.enabled) continue;
-        s.time += Time.deltaTime;
-        if (s.time >= s.clip.length)
-        {
-          s.time = s.clip.length;
-          s.enabled = false;
-        }
-      }
-    }
   }
 
   /// <summary>A 3D text in the world.</summary>
