@@ -381,6 +381,7 @@ public class AdTests : EngineTest
     AdMobController.HideBannerAd();
     AdMobController.HideBannerAd();
     Assert.Equal(1, Count("[ad] banner hidden"));
+    Assert.Empty(Host.errors);
   }
 
   [Fact]
@@ -587,6 +588,7 @@ public class LayoutTests : EngineTest
     Assert.Equal(1f, scoreText.transform.localScale.x, 3);
     Rotate();
     Near(7, -11.2f, keypad.transform.position);
+    Assert.Empty(Host.errors);
   }
 
   [Fact]

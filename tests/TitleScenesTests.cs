@@ -148,4 +148,16 @@ public class TitleScenesTests : EngineTest
     Answer("wait 0", "MessageDialog", "OkButton");
     Assert.Empty(Host.errors);
   }
+
+  [Fact]
+  public void UIEventsLoadTheHelpAndWorldScenesAfterTheClick()
+  {
+    Commands.Start("TitleScene");
+    Commands.Execute("click HowToPlayButton");
+    Assert.Equal("HowToPlayScene", Application.loadedLevelName);
+    Commands.Start("TitleScene");
+    Commands.Execute("click WorldsButton");
+    Assert.Equal("WorldSelectScene", Application.loadedLevelName);
+    Assert.Empty(Host.errors);
+  }
 }

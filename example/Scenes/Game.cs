@@ -7,8 +7,8 @@ public static partial class Scenes
 
   static readonly string[][] helpPageTexts =
   {
-    new[] { "Clear the board to finish the level.", "Clear the board to finish the level." },
-    new[] { "Tap the pieces to play them. Earn up to three stars.", "Press OK on the remote to play a piece." },
+    new[] { "Finish a level to unlock the next one.", "Finish a level to unlock the next one." },
+    new[] { "Tap to play. Score more to earn up to three stars.", "Press OK to play. Score more to earn up to three stars." },
     new[] { "Escape opens the options. F1 pauses, F2 resumes.", "Press Menu for the options." },
   };
 
@@ -37,7 +37,7 @@ public static partial class Scenes
     GameTutorialDialog();
     LostLevelDialogController lost = GameDialog<LostLevelDialogController>("LostLevelDialog", "LEVEL LOST");
     Obj<EasyFontTextMesh>("ExplanationText", lost.transform, 0, 1f).Text = "No more moves left.";
-    lost.activeButton = GameButton<RubberButton>("QuitButton", lost.transform, 0, -2f, "QUIT", lost);
+    GameButton<RubberButton>("QuitButton", lost.transform, 0, -2f, "QUIT", lost);
     GameEndLevelDialog();
     YesNoDialogController yesNo = GameDialog<YesNoDialogController>("YesNoDialog", "QUIT THE LEVEL?");
     yesNo.dialogClosedFunction.targetTag = "GameController";
@@ -187,7 +187,7 @@ public static partial class Scenes
   static void GameTutorialDialog()
   {
     TutorialDialogsController tutorial = GameDialog<TutorialDialogsController>("TutorialDialog", "TUTORIAL");
-    Obj<TextMesh>("Welcome", tutorial.transform, 0, 1f).text = "Clear the board to finish the level.";
+    Obj<TextMesh>("Welcome", tutorial.transform, 0, 1f).text = "Finish a level to unlock the next one.";
     Obj<TextMesh>("Stars", tutorial.transform, 0, 1f).text = "Score more to earn up to three stars.";
     foreach (Transform section in tutorial.transform) if (section.name != "Title") section.gameObject.SetActive(false);
     GameButton<RubberButton>("OkButton", tutorial.transform, 0, -2.5f, "OK", tutorial);

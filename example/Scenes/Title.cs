@@ -49,6 +49,8 @@ public static partial class Scenes
     TitleAnswer("OkButton", thanks, 0, ui.AcknowledgementDialogEvent);
     HelpDialog message = TitleUIDialog("MessageDialog", ui.transform, "").GetComponent<HelpDialog>();
     TitleAnswer("OkButton", message.transform, 0, button => message.Hide());
+    UIButton("HowToPlayButton", ui.transform, ui.LoadHowToPlayScene);
+    UIButton("WorldsButton", ui.transform, ui.LoadWorldsScene);
   }
 
   /// <summary>An Animator dialog (HelpDialog) with its "Text".</summary>
