@@ -522,7 +522,7 @@ public class LayoutTests : EngineTest
   }
 
   [Fact]
-  public void GameUISlidesTheBarInAndHidesItAfterAWin()
+  public void GameUISlidesTheBarInFollowsARotationAndHidesItAfterAWin()
   {
     GameUI ui = BuildGameUI();
     Transform bar = GameObject.Find("Bar").transform;
@@ -531,8 +531,11 @@ public class LayoutTests : EngineTest
     Near(0, 3.4f, bar.position);
     Assert.True(ui.showMovableButton.gameObject.activeSelf);
     Assert.False(ui.hideMovableButton.gameObject.activeSelf);
+    Rotate();
+    Host.RunSeconds(1.1f);
+    Near(0, 9.6f, bar.position);
     ui.HideBar(false);
-    Near(0, 12.4f, bar.position);
+    Near(0, 24.8f, bar.position);
     ui.HideAfterWin();
     Assert.Null(GameObject.Find("Timer"));
     Assert.False(ui.showMovableButton.gameObject.activeSelf);
@@ -565,6 +568,7 @@ public class LayoutTests : EngineTest
       GameObject score = Box2D("ScoreStat", bar.transform);
       GameObject text = new GameObject("ScoreStatText", typeof(EasyFontTextMesh), typeof(Renderer));
       text.transform.SetParent(score.transform);
+      new GameObject("TimeStatText", typeof(EasyFontTextMesh)).transform.SetParent(Box2D("TimeStat", bar.transform).transform);
       Box("OptionsButton", 2, bar.transform);
       Box("DistanceBar", 2, bar.transform);
       top = bar.AddComponent<TopBar>();
@@ -581,6 +585,8 @@ public class LayoutTests : EngineTest
     top.SetScore(42);
     Host.RunSeconds(0.2f);
     Assert.Equal("042", scoreText.Text);
+    top.SetTime(125.7f);
+    Assert.Equal("02:05", GameObject.Find("TimeStatText").GetComponent<EasyFontTextMesh>().Text);
     Assert.Equal(Color.green, scoreText.GetComponent<Renderer>().material.color);
     Assert.True(scoreText.transform.localScale.x > 1.01f);
     Host.RunSeconds(0.7f);

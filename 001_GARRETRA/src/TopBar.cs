@@ -82,6 +82,7 @@ public class TopBar : MonoBehaviour {
         distanceTrans.localPosition = new Vector3((centerLeftTopPosition.x - transform.position.x) * 1 / distanceTrans.transform.localScale.x + distanceBarXOffset, distanceTrans.transform.localPosition.y, 1);
 
         scoreTextMesh = scoreTrans.Find("ScoreStatText").GetComponent<EasyFontTextMesh>();
+        timeTextMesh = topBar.transform.Find("TimeStat/TimeStatText").GetComponent<EasyFontTextMesh>();
         // The baseline scale is captured on every layout pass; a pass that runs mid-zoom records
         // the enlarged scale as the new baseline.
         scoreTextMeshOriginalScale = new Vector3(scoreTextMesh.transform.localScale.x, scoreTextMesh.transform.localScale.y, scoreTextMesh.transform.localScale.z);
@@ -101,8 +102,7 @@ public class TopBar : MonoBehaviour {
         // Example: 125.7 s gives 2 minutes and floor(5.7) = 5 seconds, shown as "02:05".
         int seconds = Mathf.FloorToInt(timeInSeconds - minutes * 60);
 
-        // Nothing in this class assigns timeTextMesh, so it stays null unless it is set elsewhere
-        // before this runs.
+        // timeTextMesh is found beside the score text in the layout pass.
         timeTextMesh.Text = minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
