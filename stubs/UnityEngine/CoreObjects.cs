@@ -16,8 +16,6 @@ namespace UnityEngine
 
     public virtual string name { get { return objectName; } set { objectName = value; } }
 
-    public int GetInstanceID() { return instanceId; }
-
     static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
     public static bool operator ==(Object a, Object b)
@@ -56,17 +54,9 @@ namespace UnityEngine
 
     public static Object Instantiate(Object original) { return Host.Clone(original, null, null, null); }
 
-    public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, null, null, parent); }
-
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation, null); }
 
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Host.Clone(original, position, rotation, parent); }
-
-    public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null, null); }
-
-    public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Clone(original, null, null, parent); }
-
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation, null); }
 
     public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
@@ -142,8 +132,6 @@ namespace UnityEngine
 
     public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
-    public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
-
     public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
     public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -166,16 +154,6 @@ namespace UnityEngine
       foreach (Transform child in go.transform) CollectInChildren(child.gameObject, includeInactive, found);
     }
 
-    public T GetComponentInParent<T>()
-    {
-      for (Transform t = transform; t != null; t = t.parent)
-      {
-        T c = t.gameObject.GetComponent<T>();
-        if (c != null) return c;
-      }
-      return default(T);
-    }
-
     public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
     public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -195,11 +173,6 @@ namespace UnityEngine
       }
     }
 
-    public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-    {
-      foreach (Component c in GetComponentsInChildren<Component>()) if (c is MonoBehaviour) Host.Call(c, methodName, value, true);
-    }
-
     public static GameObject Find(string name)
     {
       string[] path = name.TrimStart('/').Split('/');
@@ -211,8 +184,6 @@ namespace UnityEngine
       }
       return null;
     }
-
-    public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
     public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
@@ -241,8 +212,6 @@ namespace UnityEngine
 
     public Component GetComponent(Type type) { return owner.GetComponent(type); }
 
-    public Component GetComponent(string type) { return owner.GetComponent(type); }
-
     public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 
     public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
@@ -253,8 +222,6 @@ namespace UnityEngine
 
     public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
-    public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-
     public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
     public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
@@ -262,8 +229,6 @@ namespace UnityEngine
     public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
 
     public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-
-    public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, value, options); }
   }
 
   public class Behaviour : Component
@@ -300,8 +265,6 @@ namespace UnityEngine
 
     public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
-    public bool IsInvoking() { return Host.IsInvoking(this, null); }
-
     public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
 
     public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -311,12 +274,6 @@ namespace UnityEngine
       object result = Host.Invoke(this, methodName, value, value != null);
       return result is IEnumerator e ? Host.StartCoroutine(this, e, methodName) : null;
     }
-
-    public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
-
-    public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.Holds(routine)); }
-
-    public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.methodName == methodName); }
 
     public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
   }
@@ -336,8 +293,6 @@ namespace UnityEngine
     public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 
     public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-
-    public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
     public Vector3 position
     {
@@ -359,10 +314,6 @@ namespace UnityEngine
     }
 
     public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-    public Vector3 right { get { return rotation * Vector3.right; } }
-
-    public Vector3 up { get { return rotation * Vector3.up; } }
 
     static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -424,26 +375,9 @@ namespace UnityEngine
 
     public IEnumerator GetEnumerator() { return children.Where(c => !c.destroyed).ToList().GetEnumerator(); }
 
-    public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+    /// <summary>Moves along the object's own axes, as Unity's default Space.Self.</summary>
+    public void Translate(Vector3 translation) { position = position + rotation * translation; }
 
-    public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-    public void Translate(Vector3 translation, Space relativeTo)
-    {
-      position = position + (relativeTo == Space.Self ? rotation * translation : translation);
-    }
-
-    public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-    public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-
-    public void Rotate(Vector3 eulers, Space relativeTo)
-    {
-      Quaternion q = Quaternion.Euler(eulers);
-      if (relativeTo == Space.Self) localRot = localRot * q;
-      else rotation = q * rotation;
-    }
+    public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
   }
-
-  public enum Space { World, Self }
 }

@@ -33,8 +33,6 @@ namespace UnityEngine
     static GameObject mouseTarget;
     internal static bool inFixedUpdate;
 
-    public static event Action<string> SceneLoaded;
-
     public static void Print(string line)
     {
       output.Add(line);
@@ -118,8 +116,6 @@ namespace UnityEngine
       if (!sceneOrder.Contains(name)) sceneOrder.Add(name);
     }
 
-    public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-
     internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
 
     internal static AsyncOperation RequestLoad(string name)
@@ -144,7 +140,6 @@ namespace UnityEngine
       Build(build);
       int index = SceneIndex(name);
       foreach (GameObject go in LiveObjects()) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) Call(c, "OnLevelWasLoaded", index, true);
-      SceneLoaded?.Invoke(name);
     }
 
     // ---- lifecycle ----
@@ -690,7 +685,6 @@ namespace UnityEngine
   public sealed class Coroutine : YieldInstruction
   {
     internal readonly MonoBehaviour owner;
-    internal readonly string methodName;
     internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
     internal bool done;
     internal object wait;
@@ -700,11 +694,8 @@ namespace UnityEngine
     internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
     {
       this.owner = owner;
-      this.methodName = methodName;
       stack.Push(routine);
     }
-
-    internal bool Holds(IEnumerator routine) { return stack.Contains(routine); }
   }
 
   public class YieldInstruction { }
@@ -717,8 +708,6 @@ namespace UnityEngine
   }
 
   public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-  public sealed class WaitForFixedUpdate : YieldInstruction { }
 
   public class AsyncOperation : YieldInstruction
   {
@@ -733,7 +722,6 @@ namespace UnityEngine
 
     public static float time { get; private set; }
     public static float unscaledTime { get; private set; }
-    public static float realtimeSinceStartup { get { return unscaledTime; } }
     public static float timeSinceLevelLoad { get; internal set; }
     public static float unscaledDeltaTime { get; private set; }
     public static float deltaTime { get { return Host.inFixedUpdate ? fixedDeltaTime : scaledDelta; } }

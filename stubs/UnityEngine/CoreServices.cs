@@ -34,7 +34,7 @@ namespace UnityEngine
 
   public static class Input
   {
-    static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+    static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
     static readonly HashSet<string> buttonsHeld = new HashSet<string>(), buttonsDown = new HashSet<string>();
     static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
     static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
@@ -44,17 +44,11 @@ namespace UnityEngine
     public static int touchCount { get { return touches.Length; } }
     public static string[] joystickNames = new string[0];
 
-    public static Touch GetTouch(int index) { return touches[index]; }
-
     public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
     public static bool GetKey(KeyCode key) { return held.Contains(key); }
 
-    public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-
     public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
-
-    public static bool GetButton(string buttonName) { return buttonsHeld.Contains(buttonName); }
 
     public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
@@ -69,7 +63,7 @@ namespace UnityEngine
     public static void SetKey(KeyCode key, bool pressed)
     {
       if (pressed && held.Add(key)) down.Add(key);
-      if (!pressed && held.Remove(key)) up.Add(key);
+      if (!pressed) held.Remove(key);
     }
 
     public static void SetButton(string buttonName, bool pressed)
@@ -90,7 +84,6 @@ namespace UnityEngine
     internal static void EndFrame()
     {
       down.Clear();
-      up.Clear();
       buttonsDown.Clear();
       Array.Clear(mouseDown, 0, 3);
       Array.Clear(mouseUp, 0, 3);
@@ -146,8 +139,6 @@ namespace UnityEngine
   public static class Debug
   {
     public static void Log(object message) { Host.Print(message == null ? "Null" : message.ToString()); }
-
-    public static void LogWarning(object message) { Log(message); }
 
     public static void LogError(object message) { Log(message); }
   }
@@ -206,17 +197,11 @@ namespace UnityEngine
       Save();
     }
 
-    public static void DeleteAll()
-    {
-      values.Clear();
-      Save();
-    }
   }
 
   [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
   [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
   [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-  [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 
   [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
   public sealed class RequireComponent : Attribute
@@ -226,62 +211,19 @@ namespace UnityEngine
     public RequireComponent(Type type) { m_Type0 = type; }
   }
 
-  [AttributeUsage(AttributeTargets.Field)]
-  public sealed class HeaderAttribute : Attribute
-  {
-    public HeaderAttribute(string header) { }
-  }
 
-  [AttributeUsage(AttributeTargets.Field)]
-  public sealed class TooltipAttribute : Attribute
-  {
-    public TooltipAttribute(string tooltip) { }
-  }
 
-  [AttributeUsage(AttributeTargets.Field)]
-  public sealed class RangeAttribute : Attribute
-  {
-    public RangeAttribute(float min, float max) { }
-  }
 
-  [AttributeUsage(AttributeTargets.Field)]
-  public sealed class SpaceAttribute : Attribute
-  {
-    public SpaceAttribute() { }
-    public SpaceAttribute(float height) { }
-  }
-
-  [AttributeUsage(AttributeTargets.Field)]
-  public sealed class TextAreaAttribute : Attribute { }
 }
 
 namespace UnityEngine.Serialization
 {
-  [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-  public sealed class FormerlySerializedAs : Attribute
-  {
-    public FormerlySerializedAs(string oldName) { }
-  }
+  // The scripts import this namespace but use none of its attributes.
 }
 
 namespace UnityEngine.SceneManagement
 {
-  public struct Scene
-  {
-    public string name { get; internal set; }
-    public int buildIndex { get; internal set; }
-  }
-
-  public enum LoadSceneMode { Single, Additive }
-
-  public static class SceneManager
-  {
-    public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-
-    public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
-
-    public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
-  }
+  // The scripts import this namespace but load scenes through Application.
 }
 
 namespace UnityEngine
