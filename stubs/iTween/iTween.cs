@@ -129,7 +129,7 @@ public class iTween : MonoBehaviour
             return;
         }
         stopped = true;
-        Send("oncomplete", args["oncompleteparams"]);
+        Send("oncomplete", null);
         Destroy(this);
     }
 
@@ -139,7 +139,7 @@ public class iTween : MonoBehaviour
         switch (kind)
         {
             case Kind.Move:
-                from = ToArray(args["islocal"] is bool local && local ? transform.localPosition : transform.position);
+                from = ToArray(transform.position);
                 to = Target("position", from);
                 break;
             case Kind.Scale:
@@ -174,14 +174,7 @@ public class iTween : MonoBehaviour
         switch (kind)
         {
             case Kind.Move:
-                if (args["islocal"] is bool local && local)
-                {
-                    transform.localPosition = ToVector(value);
-                }
-                else
-                {
-                    transform.position = ToVector(value);
-                }
+                transform.position = ToVector(value);
                 break;
             case Kind.Scale:
             case Kind.Punch:
