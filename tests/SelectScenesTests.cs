@@ -61,4 +61,15 @@ public class SelectScenesTests : EngineTest
     Assert.Equal("Animals", LevelManager.cardSetName);
     Assert.Empty(Host.errors);
   }
+
+  [Fact]
+  public void TitleLevelSelectFocusesAndUnlocksTheNewlyUnlockedLevel()
+  {
+    StartWith("TitleScene", ("levelUnlocked_12", 1), ("lastNewlyUnlockedLevelNumber", 12), ("lastPlayedLevelNumber", 12));
+    Assert.True(Printed("[sound] unlockSound"));
+    Commands.Execute("click ChallengesButton");
+    Assert.Equal(-16f, GameObject.Find("WorldScrollingPlane").transform.localPosition.x, 2);
+    Assert.False(GameObject.Find("12").GetComponent<LevelButton>().isLocked);
+    Assert.Empty(Host.errors);
+  }
 }

@@ -105,13 +105,15 @@ public static partial class Scenes
   /// <summary>The level-select board: bars, a swiping plane of two pages of ten level buttons, home and page buttons.</summary>
   static void TitleLevelSelectBoard(Camera camera)
   {
+    // The plane is made before its board so that its pages are listed when the board's Start focuses one.
+    SwipingPlane plane = Obj<SwipingPlane>("WorldScrollingPlane");
     LevelSelectBoardController board = Obj<LevelSelectBoardController>("LevelSelectBoard", null, 0, 0, -1f);
     board.customCamera = camera;
     Transform t = board.transform;
     GameObject top = Obj("WorldScrollingPlaneTopBar", t, 0, 4.5f);
     Box(top, 16f, 1f);
     Obj<TextMesh>("Text", top.transform, 0, -0.5f).text = "SELECT A LEVEL";
-    SwipingPlane plane = Obj<SwipingPlane>("WorldScrollingPlane", t);
+    plane.transform.SetParent(t, false);
     plane.customCamera = camera;
     Box(plane.gameObject, 16f, 7f);
     Obj<TextMesh>("TotalScore", Obj("Anchor1", plane.transform, -6f, -0.2f).transform);
