@@ -648,13 +648,13 @@ public class LayoutTests : EngineTest
     Near(4.5f, -1.5f, touch.guiJump.transform.position);
     Input.touches = new[]
     {
-      new Touch { fingerId = 0, position = Host.ScreenPointOf(touch.guiLeft), phase = TouchPhase.Stationary },
-      new Touch { fingerId = 1, position = Host.ScreenPointOf(touch.guiJump), phase = TouchPhase.Began },
+      new Touch { position = Host.ScreenPointOf(touch.guiLeft), phase = TouchPhase.Stationary },
+      new Touch { position = Host.ScreenPointOf(touch.guiJump), phase = TouchPhase.Began },
     };
     Host.Step();
     Assert.True(touch.moveLeft && touch.doSmallJump);
     Assert.False(touch.moveRight || touch.shouldStopJump);
-    Input.touches = new[] { new Touch { fingerId = 1, position = Host.ScreenPointOf(touch.guiJump), phase = TouchPhase.Ended } };
+    Input.touches = new[] { new Touch { position = Host.ScreenPointOf(touch.guiJump), phase = TouchPhase.Ended } };
     Host.Step();
     Assert.True(touch.shouldStopJump);
     Assert.False(touch.moveLeft || touch.doSmallJump);

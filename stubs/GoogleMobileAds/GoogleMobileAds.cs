@@ -97,18 +97,54 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    /// <summary>A full-screen ad: shown once per load, opened then closed at once.</summary>
-    public class InterstitialAd
+    /// <summary>What the full-screen ads share: a load that succeeds at once, shown once per load.</summary>
+    public abstract class FullScreenAd
     {
-        readonly string adUnitId;
+        protected string adUnitId;
         bool loaded;
-        bool destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        protected void Load()
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        /// <summary>Uses up the loaded ad: prints it and raises opened; false when none is loaded.</summary>
+        protected bool Open(string kind)
+        {
+            if (!loaded) return false;
+            loaded = false;
+            Host.Print("[ad] " + kind + " shown (" + adUnitId + ")");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        protected void Close()
+        {
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected void Unload()
+        {
+            loaded = false;
+        }
+    }
+
+    /// <summary>A full-screen ad: opened then closed at once.</summary>
+    public class InterstitialAd : FullScreenAd
+    {
+        bool destroyed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -117,47 +153,28 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (destroyed) return;
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
+            if (!destroyed) Load();
         }
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
-            Host.Print("[ad] interstitial shown (" + adUnitId + ")");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            if (Open("interstitial")) Close();
         }
 
         public void Destroy()
         {
-            loaded = false;
+            Unload();
             destroyed = true;
         }
     }
 
     /// <summary>The SDK's single rewarded-video instance: a shown video plays to its end and rewards.</summary>
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
-        string adUnitId;
-        bool loaded;
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         RewardBasedVideoAd()
         {
@@ -166,24 +183,15 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
+            Load();
         }
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
-            Host.Print("[ad] rewarded video shown (" + adUnitId + ")");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            if (!Open("rewarded video")) return;
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            Close();
         }
     }
 }

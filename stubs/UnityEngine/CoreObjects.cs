@@ -251,13 +251,9 @@ namespace UnityEngine
 
   public class MonoBehaviour : Behaviour
   {
-    public bool useGUILayout = true;
-
     public static void print(object message) { Debug.Log(message); }
 
-    public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-
-    public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
+    public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
 
     public void CancelInvoke() { Host.CancelInvokes(this, null); }
 

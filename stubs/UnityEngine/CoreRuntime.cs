@@ -22,7 +22,7 @@ namespace UnityEngine
     static readonly List<GameObject> objects = new List<GameObject>();
     static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     static readonly List<string> sceneOrder = new List<string>();
-    static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
+    static readonly List<(MonoBehaviour owner, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
     static readonly List<Coroutine> coroutines = new List<Coroutine>();
     static readonly List<(Object target, float due)> destroyQueue = new List<(Object, float)>();
     static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
@@ -355,9 +355,9 @@ namespace UnityEngine
 
     // ---- Invoke and coroutines ----
 
-    internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+    internal static void AddInvoke(MonoBehaviour owner, string method, float time)
     {
-      invokes.Add((owner, method, Time.time + time, repeat));
+      invokes.Add((owner, method, Time.time + time));
     }
 
     internal static void CancelInvokes(MonoBehaviour owner, string method)
@@ -452,7 +452,6 @@ namespace UnityEngine
       {
         if (!invokes.Remove(i)) continue;
         if (i.owner.destroyed) continue;
-        if (i.repeat > 0) invokes.Add((i.owner, i.method, i.due + i.repeat, i.repeat));
         if (!Call(i.owner, i.method, null, false))
         {
           Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
@@ -603,11 +602,11 @@ namespace UnityEngine
     /// <summary>A tap at a screen point: a touch that begins in one frame and ends in the next.</summary>
     public static void Tap(Vector3 screenPoint)
     {
-      Input.touches = new[] { new Touch { fingerId = 0, position = screenPoint, phase = TouchPhase.Began, tapCount = 1 } };
+      Input.touches = new[] { new Touch { position = screenPoint, phase = TouchPhase.Began } };
       Input.mousePosition = screenPoint;
       Input.SetMouseButton(0, true);
       Step();
-      Input.touches = new[] { new Touch { fingerId = 0, position = screenPoint, phase = TouchPhase.Ended, tapCount = 1 } };
+      Input.touches = new[] { new Touch { position = screenPoint, phase = TouchPhase.Ended } };
       Input.SetMouseButton(0, false);
       Step();
       Input.touches = new Touch[0];

@@ -25,11 +25,8 @@ namespace UnityEngine
 
   public struct Touch
   {
-    public int fingerId { get; set; }
     public Vector2 position { get; set; }
-    public Vector2 deltaPosition { get; set; }
     public TouchPhase phase { get; set; }
-    public int tapCount { get; set; }
   }
 
   public static class Input
@@ -45,8 +42,6 @@ namespace UnityEngine
     public static string[] joystickNames = new string[0];
 
     public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-
-    public static bool GetKey(KeyCode key) { return held.Contains(key); }
 
     public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
 
@@ -117,7 +112,6 @@ namespace UnityEngine
   public static class Application
   {
     public static string loadedLevelName { get; internal set; } = "";
-    public static int loadedLevel { get { return Host.SceneIndex(loadedLevelName); } }
     public static string identifier = "com.DefaultCompany.GARRETRA";
     public static string productName = "GARRETRA";
     public static int targetFrameRate = -1;

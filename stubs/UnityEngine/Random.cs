@@ -1,12 +1,10 @@
-// Stand-in for Unity's Random: one shared, seedable generator.
+// Stand-in for Unity's Random: one shared generator.
 namespace UnityEngine
 {
     /// <summary>Unity's Random: int Range excludes max, float Range and value include both ends.</summary>
     public static class Random
     {
-        private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed) { generator = new System.Random(seed); }
+        private static readonly System.Random generator = new System.Random();
 
         /// <summary>0 to 1 inclusive, in steps of 2^-24.</summary>
         public static float value { get { return generator.Next(0, 16777217) / 16777216f; } }
