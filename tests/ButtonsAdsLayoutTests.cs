@@ -539,6 +539,11 @@ public class LayoutTests : EngineTest
     ui.HideAfterWin();
     Assert.Null(GameObject.Find("Timer"));
     Assert.False(ui.showMovableButton.gameObject.activeSelf);
+    Screen.width = 1280;
+    Screen.height = 800;
+    Host.Step();
+    Near(6.5f, -1.125f, ui.optionsButton.localPosition);
+    Assert.Empty(Host.errors);
   }
 
   [Fact]

@@ -47,6 +47,18 @@ public class SelectScenesTests : EngineTest
   }
 
   [Fact]
+  public void LockedLevelShowsTheCantPlayDialogUntilOk()
+  {
+    StartWith("LevelSelectScene");
+    Commands.Execute("click 3");
+    Assert.Equal(0f, GameObject.Find("CantPlayLevelDialog").transform.position.x, 2);
+    Commands.Execute("click OkButton");
+    Assert.Null(GameObject.Find("CantPlayLevelDialog"));
+    Assert.Equal("LevelSelectScene", Application.loadedLevelName);
+    Assert.Empty(Host.errors);
+  }
+
+  [Fact]
   public void CardSetChoiceLoadsTheBoardWithToggleAndWinRateShown()
   {
     StartWith("TileSelectScreen", ("lastPlayedLevelNumber", 3), ("numberOfWins_3", 2), ("numberOfGamesPlayed_3", 3), ("shouldDoRandomAlgorithm", 0));

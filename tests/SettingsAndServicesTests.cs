@@ -64,6 +64,8 @@ public class SettingsAndServicesTests : EngineTest, System.IDisposable
     Assert.Equal(3, proxy.achievements.Count);
     Commands.Execute("click LeaderboardButton");
     Assert.True(Printed("[game service] leaderboard: 0:35"));
+    Commands.Execute("click AchievementButton");
+    Assert.True(Printed("[game service] achievements: " + string.Join(", ", proxy.achievements)));
 
     services.OnLogoutButtonClicked();
     Assert.False(services.IsSignedIn());

@@ -99,6 +99,11 @@ public class TitleScenesTests : EngineTest
       Assert.False(LevelManager.IsUnlocked(2));
       Assert.False(PlayerPrefs.HasKey("totalScore"));
       Assert.Equal(0.4f, PlayerPrefs.GetFloat("soundVolume"));
+      Commands.Execute("click CloseOptionsDialogButton");
+      Commands.Execute("click ChallengesButton");
+      Assert.True(Active("2/LockIcon"));
+      Commands.Execute("click 2");
+      Assert.Equal("TitleScene", Application.loadedLevelName);
       Assert.Empty(Host.errors);
     }
     finally
@@ -146,6 +151,10 @@ public class TitleScenesTests : EngineTest
     UIEvents.instance.ShowMessageDialog("Progress saved.");
     Assert.Equal("Progress saved.", Commands.TextOf(GameObject.Find("MessageDialog/Text")));
     Answer("wait 0", "MessageDialog", "OkButton");
+    Commands.Execute("click HelpDialogButton");
+    Assert.True(Running("HelpDialog"));
+    Commands.Execute("click BuyCharacterButton");
+    Assert.True(Running("BuyCharacterDialog"));
     Assert.Empty(Host.errors);
   }
 

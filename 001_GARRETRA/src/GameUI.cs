@@ -199,14 +199,17 @@ public class GameUI : MonoBehaviour
             tmpButtonCollider.enabled = false;
 
             //setup the time
-            Transform TimerTransform = GameObject.Find("Timer").transform;
-            BoxCollider TimerButtonCollider = TimerTransform.GetComponent<BoxCollider>();
-            // Timer x is the sphere's x plus half of each width, so the two colliders touch.
-            TimerTransform.localPosition = new Vector3
-                (
-                    (tmpTransform.transform.localPosition.x + tmpButtonCollider.size.x / 2 + TimerButtonCollider.size.x / 2),
-                    selectorYOffset, 0);
-            TimerButtonCollider.enabled = false;
+            if (GameObject.Find("Timer"))
+            {
+                Transform TimerTransform = GameObject.Find("Timer").transform;
+                BoxCollider TimerButtonCollider = TimerTransform.GetComponent<BoxCollider>();
+                // Timer x is the sphere's x plus half of each width, so the two colliders touch.
+                TimerTransform.localPosition = new Vector3
+                    (
+                        (tmpTransform.transform.localPosition.x + tmpButtonCollider.size.x / 2 + TimerButtonCollider.size.x / 2),
+                        selectorYOffset, 0);
+                TimerButtonCollider.enabled = false;
+            }
         }
         else
         {
@@ -224,11 +227,14 @@ public class GameUI : MonoBehaviour
             tmpButtonCollider.enabled = false;
 
             //setup the time
-            Transform TimerTransform = GameObject.Find("Timer").transform;
-            BoxCollider TimerButtonCollider = TimerTransform.GetComponent<BoxCollider>();
-            TimerTransform.localPosition = new Vector3
-                (leftTopPosition.x + TimerButtonCollider.size.x / 2, selectorYOffset, 0);
-            TimerButtonCollider.enabled = false;
+            if (GameObject.Find("Timer"))
+            {
+                Transform TimerTransform = GameObject.Find("Timer").transform;
+                BoxCollider TimerButtonCollider = TimerTransform.GetComponent<BoxCollider>();
+                TimerTransform.localPosition = new Vector3
+                    (leftTopPosition.x + TimerButtonCollider.size.x / 2, selectorYOffset, 0);
+                TimerButtonCollider.enabled = false;
+            }
         }
 
 
@@ -315,6 +321,8 @@ public class GameUI : MonoBehaviour
         {
             tileStatObject.SetActive(false);
         }
+
+        HideBar();
     }
 
     public virtual void ShowBar()

@@ -78,6 +78,30 @@ public class LevelButton : RubberButton
 
     public virtual void UpdateText()
     {
+        //update time text
+        if (transform.Find ("TimeText"))
+        {
+            // Best time is stored in milliseconds. For example, 83500 becomes 83.5 seconds.
+            transform.Find ("TimeText").GetComponent<TMPro.TextMeshPro> ().text = Util.GetTimeTextFromSeconds (LevelManager.GetBestTimeMiliseconds (levelNo) / 1000f);
+        }
+
+        bool isUnlocked = false;
+
+        if(levelNo == 1)
+        {
+            //always unlock the first level
+            isUnlocked = true;
+        }
+        else
+        {
+            isUnlocked = LevelManager.IsUnlocked (levelNo);
+        }
+
+		// A LockIcon child is required here and in PlayUnlockSequence.
+		GameObject lockIcon = transform.Find ("LockIcon").gameObject;
+
+        lockIcon.SetActive (!isUnlocked);
+		isLocked = !isUnlocked;
     }
 
     public override void Awake()
@@ -114,30 +138,7 @@ public class LevelButton : RubberButton
 			levelNo = 0;
 		}
 
-        //update time text
-        if (transform.Find ("TimeText"))
-        {
-            // Best time is stored in milliseconds. For example, 83500 becomes 83.5 seconds.
-            transform.Find ("TimeText").GetComponent<TMPro.TextMeshPro> ().text = Util.GetTimeTextFromSeconds (LevelManager.GetBestTimeMiliseconds (levelNo) / 1000f);
-        }
-
-        bool isUnlocked = false;
-
-        if(levelNo == 1)
-        {
-            //always unlock the first level
-            isUnlocked = true;
-        }
-        else
-        {
-            isUnlocked = LevelManager.IsUnlocked (levelNo);
-        }
-
-		// A LockIcon child is required here and in PlayUnlockSequence.
-		GameObject lockIcon = transform.Find ("LockIcon").gameObject;
-
-        lockIcon.SetActive (!isUnlocked);
-		isLocked = !isUnlocked;
+        UpdateText();
 	}
 	
 	public void PlayUnlockSequence()

@@ -13,6 +13,7 @@ public override void Start()
 	// These statics survive scene loads, so dialog state from the previous scene is cleared here.
 	GenericDialogController.isDialogVisible=false;
 	GenericDialogController.currentlyVisibleDialog=null;
+	LevelButton.cantPlayLevelDialog=cantPlayLevelDialog;
 	
 	GameObject bottomBar=GameObject.Find("ScrollingPlaneBottomBar");
 	float bottomBarHalfHeight=bottomBar.GetComponent<BoxCollider>().bounds.extents.y;

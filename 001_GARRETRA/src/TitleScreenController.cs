@@ -505,6 +505,12 @@ public class TitleScreenController : ScreenController
 			OnLeaderboardButtonClicked();
 		}
 		else
+		if(button.name == "AchievementButton"){
+			if(gameServicesManager) {
+				gameServicesManager.OnAchievementButtonClicked();
+			}
+		}
+		else
 		if(button.name == "SoundToggle"){
 			SoundFxManager.GetInstance().TurnOn(((ToggleButton)button).IsOn());
 		}

@@ -8,13 +8,15 @@ public static partial class Scenes
 
   /// <summary>
   /// LevelSelectScene and WorldSelectScene: pages of eight level buttons (stars, best time, lock) on the swiping
-  /// plane, the previous and next page buttons beside it and the back button in the top bar.
+  /// plane, the previous and next page buttons beside it, the back button in the top bar and the can't-play dialog.
   /// </summary>
   static void LevelSelectScene()
   {
     Managers();
     Camera camera = MainCamera();
-    Transform plane = SelectFrame<LevelSelectScreenController>(pageWidth, 8f, out _);
+    LevelSelectScreenController screen;
+    Transform plane = SelectFrame(pageWidth, 8f, out screen);
+    screen.cantPlayLevelDialog = CantPlayLevelDialog();
     SwipingPlane swiping = plane.gameObject.AddComponent<SwipingPlane>();
     swiping.customCamera = camera;
     Obj("TV", GameObject.Find("ScrollingPlaneBottomBar").transform);
@@ -67,10 +69,16 @@ public static partial class Scenes
     winRate.difficultyLevel = LevelManager.levelNo;
     Obj<TextMesh>("RatioText", winRate.transform, -2f);
     Obj<TextMesh>("PercentText", winRate.transform, 2f);
+    screen.cantPlayLevelDialog = CantPlayLevelDialog();
+  }
+
+  /// <summary>The can't-play dialog waiting off screen, with its text and OK button.</summary>
+  static GameObject CantPlayLevelDialog()
+  {
     CantPlayLevelDialogController dialog = Obj<CantPlayLevelDialogController>("CantPlayLevelDialog", null, 20f, 0, -2f);
     Obj<TextMesh>("Text", dialog.transform);
     SelectButton<RubberButton>("OkButton", dialog.transform, 0, -2f, 1.5f, "OK").mButtonHandler = dialog;
-    screen.cantPlayLevelDialog = dialog.gameObject;
+    return dialog.gameObject;
   }
 
   /// <summary>The select screens' frame: the screen controller, top bar with the back button, bottom bar and the plane between them.</summary>

@@ -49,6 +49,11 @@ public static partial class Scenes
     TitleAnswer("OkButton", thanks, 0, ui.AcknowledgementDialogEvent);
     HelpDialog message = TitleUIDialog("MessageDialog", ui.transform, "").GetComponent<HelpDialog>();
     TitleAnswer("OkButton", message.transform, 0, button => message.Hide());
+    TitleUIDialog("HelpDialog", ui.transform, "Match the tiles before the time runs out.");
+    TitleUIDialog("BuyCharacterDialog", ui.transform, "Buy this character?");
+    TitleUIDialog("SellCollectibleDialog", ui.transform, "Sell this collectible?");
+    UIButton("HelpDialogButton", ui.transform, ui.ShowHelpDialog);
+    UIButton("BuyCharacterButton", ui.transform, ui.ShowBuyDialog);
     UIButton("HowToPlayButton", ui.transform, ui.LoadHowToPlayScene);
     UIButton("WorldsButton", ui.transform, ui.LoadWorldsScene);
   }
