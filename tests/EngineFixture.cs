@@ -13,11 +13,14 @@ public abstract class EngineTest
     Host.echo = false;
   }
 
-  /// <summary>A scene object with its components, woken as a loaded scene wakes them.</summary>
-  protected static T Make<T>(string name = null) where T : Component
+  /// <summary>
+  /// A scene object with its components, woken as a loaded scene wakes them; the given components come
+  /// before the tested one, so its Awake finds them.
+  /// </summary>
+  protected static T Make<T>(string name = null, params System.Type[] with) where T : Component
   {
     T made = null;
-    Host.Build(() => made = new GameObject(name ?? typeof(T).Name).AddComponent<T>());
+    Host.Build(() => made = new GameObject(name ?? typeof(T).Name, with).AddComponent<T>());
     return made;
   }
 

@@ -23,14 +23,6 @@ public class WidgetsTests : EngineTest
     Make<SoundFxManager>("SoundFxManager").buttonClickSound = new AudioClip("click", 0.1f);
   }
 
-  /// <summary>A scene object with the given components before the tested one, so its Awake finds them.</summary>
-  static T Made<T>(string name, params System.Type[] with) where T : Component
-  {
-    T made = null;
-    Host.Build(() => made = new GameObject(name, with).AddComponent<T>());
-    return made;
-  }
-
   static GameObject Child(string name, GameObject parent, params System.Type[] components)
   {
     GameObject go = new GameObject(name, components);
@@ -139,7 +131,7 @@ public class WidgetsTests : EngineTest
   [Fact]
   public void UnityGUIProgressBarFillsItsRangeWithOrWithoutATween()
   {
-    UnityGUIProgressBar bar = Made<UnityGUIProgressBar>("LevelProgress", typeof(Image));
+    UnityGUIProgressBar bar = Make<UnityGUIProgressBar>("LevelProgress", typeof(Image));
     bar.minFillAmount = 0.2f;
     bar.maxFillAmount = 0.8f;
     Host.Step();
@@ -159,7 +151,7 @@ public class WidgetsTests : EngineTest
   {
     AudioClip tick = new AudioClip("tick", 0.05f);
     CountingListener listener = Make<CountingListener>("ResultsDialog");
-    CountingText score = Made<CountingText>("ScoreText", typeof(TextMeshPro));
+    CountingText score = Make<CountingText>("ScoreText", typeof(TextMeshPro));
     score.prefix = "Score ";
     score.countingAudioClip = tick;
     score.AddListener(listener.gameObject);
@@ -172,7 +164,7 @@ public class WidgetsTests : EngineTest
     Assert.Equal(10, Host.output.FindAll(l => l == "[sound] tick").Count);
     Assert.Same(score, listener.heard);
 
-    TimeCountingText time = Made<TimeCountingText>("TimeText", typeof(TextMesh));
+    TimeCountingText time = Make<TimeCountingText>("TimeText", typeof(TextMesh));
     time.AddListener(listener.gameObject);
     time.StartCountingTime(0, 83.5f, 1, "s", "Time ");
     Host.RunSeconds(1.1f);
@@ -243,7 +235,7 @@ public class WidgetsTests : EngineTest
   [Fact]
   public void BlinkStepsThroughTheSheetOnceAndRests()
   {
-    BlinkAnimation blink = Made<BlinkAnimation>("Eyes", typeof(Renderer));
+    BlinkAnimation blink = Make<BlinkAnimation>("Eyes", typeof(Renderer));
     Host.Step();
     Material material = blink.GetComponent<Renderer>().sharedMaterial;
     Assert.Equal(new Vector2(0.5f, 0.5f), material.mainTextureScale);
@@ -273,7 +265,7 @@ public class WidgetsTests : EngineTest
   [Fact]
   public void SpriteFaderFadesInHoldsThenFadesOut()
   {
-    SpriteFaderScript fader = Made<SpriteFaderScript>("Glow", typeof(SpriteRenderer));
+    SpriteFaderScript fader = Make<SpriteFaderScript>("Glow", typeof(SpriteRenderer));
     fader.tweenDuration = 1;
     fader.delayInBetween = 1;
     SpriteRenderer sprite = fader.GetComponent<SpriteRenderer>();
@@ -289,7 +281,7 @@ public class WidgetsTests : EngineTest
   [Fact]
   public void SpriteTinterTintsOnlyToAVisibleColour()
   {
-    SpriteTinter tinter = Made<SpriteTinter>("Tile", typeof(SpriteRenderer));
+    SpriteTinter tinter = Make<SpriteTinter>("Tile", typeof(SpriteRenderer));
     tinter.tweenDuration = 0.5f;
     SpriteRenderer sprite = tinter.GetComponent<SpriteRenderer>();
     Host.RunSeconds(1);
@@ -306,7 +298,7 @@ public class WidgetsTests : EngineTest
   [Fact]
   public void PopupPlaysItsCustomSoundOnceThenItsOpenSound()
   {
-    FPPopupAnimator popup = Made<FPPopupAnimator>("Popup", typeof(Animator), typeof(TextMeshProUGUI));
+    FPPopupAnimator popup = Make<FPPopupAnimator>("Popup", typeof(Animator), typeof(TextMeshProUGUI));
     popup.openSound = new AudioClip("open");
     popup.customSound = new AudioClip("fanfare");
     popup.SetText("Level up");
@@ -321,7 +313,7 @@ public class WidgetsTests : EngineTest
   [Fact]
   public void BurstPlaysForItsDurationAndStopsAtItsHideTime()
   {
-    BurstParticleScript burst = Made<BurstParticleScript>("Burst", typeof(ParticleSystem), typeof(ParticleEmitter));
+    BurstParticleScript burst = Make<BurstParticleScript>("Burst", typeof(ParticleSystem), typeof(ParticleEmitter));
     ParticleSystem particles = burst.GetComponent<ParticleSystem>();
     Host.Step();
     Assert.Equal("ParticleLayer", burst.GetComponent<Renderer>().sortingLayerName);
@@ -364,7 +356,7 @@ public class WidgetsTests : EngineTest
   public void RemoveAfterDestroysOnTimeAndWaitsForARenderedObjectToLeaveView()
   {
     VALLARIARemoveAfter spark = Make<VALLARIARemoveAfter>("Spark");
-    GARRETRARemoveAfter shell = Make<GARRETRARemoveAfter>("Shell"), debris = Made<GARRETRARemoveAfter>("Debris", typeof(SpriteRenderer));
+    GARRETRARemoveAfter shell = Make<GARRETRARemoveAfter>("Shell"), debris = Make<GARRETRARemoveAfter>("Debris", typeof(SpriteRenderer));
     Host.RunSeconds(0.9f);
     Assert.True(spark && shell);
     Host.RunSeconds(0.2f);

@@ -13,7 +13,6 @@ public class CountingText : MonoBehaviour
   public string suffix = string.Empty;
   public float timeInSeconds;
 
-  public int initialValue;
   public int currentValue;
   public int targetValue;
 
@@ -46,7 +45,6 @@ public class CountingText : MonoBehaviour
   public void StartCounting(int initial, int target, float timeInSeconds, string suffix)
   {
     Debug.Log("CountingText::StartCounting " + name + " from " + initial + " to " + target);
-    this.initialValue = initial;
     this.currentValue = initial;
     this.targetValue = target;
     this.timeInSeconds = timeInSeconds;

@@ -2,8 +2,8 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Star (or text) on the results panel: glowing shows it with a punch and its optional "Glow"
-/// child, and writes its message to messageTMP; hiding takes it off the panel.
+/// Star (or text) on the results panel: glowing shows it with a punch and writes its message to
+/// messageTMP; hiding takes it off the panel.
 /// </summary>
 public class EndStarScript : MonoBehaviour
 {
@@ -17,7 +17,6 @@ public class EndStarScript : MonoBehaviour
   {
     Debug.Log("EndStarScript::StartGlowing " + name);
     gameObject.SetActive(true);
-    SetGlow(true);
     if (messageTMP && !string.IsNullOrEmpty(message))
     {
       messageTMP.text = message;
@@ -32,7 +31,6 @@ public class EndStarScript : MonoBehaviour
     KeepOriginalScale();
     iTween.Stop(gameObject);
     transform.localScale = originalScale;
-    SetGlow(false);
     gameObject.SetActive(false);
   }
 
@@ -42,15 +40,6 @@ public class EndStarScript : MonoBehaviour
     {
       originalScale = transform.localScale;
       hasOriginalScale = true;
-    }
-  }
-
-  void SetGlow(bool isOn)
-  {
-    Transform glow = transform.Find("Glow");
-    if (glow)
-    {
-      glow.gameObject.SetActive(isOn);
     }
   }
 }

@@ -82,11 +82,6 @@ public class ScreenController : SectionController
     Debug.Log("ScreenController::OnPromoImageLoaded");
   }
 
-  // iTween oncomplete message of boards that slide in with "onTweenCompleteCallBack".
-  public virtual void onTweenCompleteCallBack()
-  {
-  }
-
   // Window function of the sign-up pop-up (GUI.Window draws its frame); it stays open until the
   // flags are cleared.
   public virtual void ShowSignupGUI(int windowID)

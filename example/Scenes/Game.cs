@@ -212,7 +212,6 @@ public static partial class Scenes
     for (int i = 0; i < 3; i++)
     {
       EndStarScript star = Obj<EndStarScript>("Star" + (i + 1), t, 2f * (i - 1), 2f);
-      Obj("Glow", star.transform, 0, 0, 0.1f);
       dialog.starsArrayList.Add(star.gameObject);
     }
     GameTmp("MessageText", t, 0, 1.2f, "");

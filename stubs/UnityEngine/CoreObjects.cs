@@ -259,8 +259,6 @@ namespace UnityEngine
 
     public void CancelInvoke(string methodName) { Host.CancelInvokes(this, methodName); }
 
-    public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
-
     public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
 
     public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }

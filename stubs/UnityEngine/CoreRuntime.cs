@@ -365,11 +365,6 @@ namespace UnityEngine
       invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
     }
 
-    internal static bool IsInvoking(MonoBehaviour owner, string method)
-    {
-      return invokes.Any(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-    }
-
     internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
     {
       Coroutine co = new Coroutine(owner, routine, methodName);

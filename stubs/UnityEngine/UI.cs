@@ -1,12 +1,10 @@
 // Stand-in for Unity UI (UnityEngine.UI) and its events (UnityEngine.Events): the controls hold their
-// values; a scene binds them to handlers through onClick and onValueChanged, as Unity's inspector does.
+// values; a scene binds them to handlers through onClick, as Unity's inspector does.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
   public delegate void UnityAction();
-
-  public delegate void UnityAction<T0>(T0 arg0);
 
   /// <summary>A list of handlers called in the order they were added.</summary>
   public class UnityEvent
@@ -15,30 +13,9 @@ namespace UnityEngine.Events
 
     public void AddListener(UnityAction call) { mListeners.Add(call); }
 
-    public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
-
-    public void RemoveAllListeners() { mListeners.Clear(); }
-
     public void Invoke()
     {
       foreach (UnityAction call in mListeners.ToArray()) call();
-    }
-  }
-
-  /// <summary>A list of handlers taking one argument.</summary>
-  public class UnityEvent<T0>
-  {
-    readonly List<UnityAction<T0>> mListeners = new List<UnityAction<T0>>();
-
-    public void AddListener(UnityAction<T0> call) { mListeners.Add(call); }
-
-    public void RemoveListener(UnityAction<T0> call) { mListeners.Remove(call); }
-
-    public void RemoveAllListeners() { mListeners.Clear(); }
-
-    public void Invoke(T0 arg0)
-    {
-      foreach (UnityAction<T0> call in mListeners.ToArray()) call(arg0);
     }
   }
 }
@@ -67,24 +44,12 @@ namespace UnityEngine.UI
     public UnityEvent onClick = new UnityEvent();
   }
 
-  /// <summary>A UI slider: value kept between minValue and maxValue; a change runs onValueChanged.</summary>
+  /// <summary>A UI slider: value kept between 0 and maxValue.</summary>
   public class Slider : MonoBehaviour
   {
-    public float minValue = 0f;
     public float maxValue = 1f;
-    public UnityEvent<float> onValueChanged = new UnityEvent<float>();
     float mValue;
 
-    public float value
-    {
-      get { return mValue; }
-      set
-      {
-        float v = Mathf.Clamp(value, minValue, maxValue);
-        if (v == mValue) return;
-        mValue = v;
-        onValueChanged.Invoke(v);
-      }
-    }
+    public float value { get { return mValue; } set { mValue = Mathf.Clamp(value, 0f, maxValue); } }
   }
 }
