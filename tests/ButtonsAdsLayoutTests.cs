@@ -137,17 +137,17 @@ public class ButtonTests : EngineTest
   }
 
   [Fact]
-  public void KeypadToggleStartsVisibleAndKeepsTheChoice()
+  public void KeypadToggleStartsFromTheKeptChoiceAndKeepsTheNewOne()
   {
     GameObject keypad = new GameObject("EasyTouchControlsCanvas");
     PlayerPrefs.SetInt("keypadVisible", 0);
     KeypadToggleButton toggle = Button<KeypadToggleButton>("KeypadToggle");
     Host.Step();
-    Assert.True(toggle.IsOn());
-    Assert.True(keypad.activeSelf);
-    Host.Click(toggle.gameObject);
+    Assert.False(toggle.IsOn());
     Assert.False(keypad.activeSelf);
-    Assert.Equal(0, PlayerPrefs.GetInt("keypadVisible"));
+    Host.Click(toggle.gameObject);
+    Assert.True(keypad.activeSelf);
+    Assert.Equal(1, PlayerPrefs.GetInt("keypadVisible"));
   }
 
   [Fact]

@@ -12,6 +12,7 @@ public class ResultsDialogTests : EngineTest
     GameEventManager.monoStartedEventObjectsToWaitFor = null;
     GameEventManager.RemoveAllDelegates();
     GenericDialogController.isDialogVisible = false;
+    Util.SetTouchDetected(false);
     Commands.Start("Level" + level);
     LevelManager.levelNo = level;
     EndLevelDialogController dialog = Object.FindObjectOfType<EndLevelDialogController>();
@@ -40,18 +41,15 @@ public class ResultsDialogTests : EngineTest
   }
 
   [Fact]
-  public void J9_StarsFollowTheCallerOneASecondAndButtonsWaitForTheCountThenQuitGoesToTheTitle()
+  public void J9_StarsFollowTheScoreAndButtonsWaitForTheCountThenQuitGoesToTheTitle()
   {
     EndLevelDialogController dialog = Results(3);
-    // A score of 12 would make one star by the local recomputation, which only feeds the log.
+    // The caller's three stars give way to the score's: 12 points earn one.
     dialog.StartCounting(12, 0, 0, 3, messages);
     Host.RunSeconds(0.5f);
-    Assert.True(Part("Star1") && !Part("Star2") && Text("MessageText") == "Good" && !Printed("[sound] starSound2"));
+    Assert.True(Part("Star1") && !Part("Star2") && Text("MessageText") == "Good");
     Host.RunSeconds(1f);
-    Assert.True(Part("Star2") && !Part("Star3") && Text("MessageText") == "Great");
-    Host.RunSeconds(1f);
-    Assert.True(Part("Star3") && Text("MessageText") == "Perfect" && Printed("[sound] starSound3"));
-    Host.RunSeconds(1f);
+    Assert.False(Part("Star2") || Printed("[sound] starSound2"));
     int counted = int.Parse(Text("ScoreText"));
     Assert.InRange(counted, 1, 11);
     dialog.HandleButtonClick(dialog.mContinueButton.GetComponent<GenericButton>());
@@ -74,9 +72,9 @@ public class ResultsDialogTests : EngineTest
     Assert.Equal("Not enough points. Try again!", Text("MessageText"));
     Assert.True(Part("RestartAfterFailButton") && Part("QuitAfterFailButton") && !Part("ContinueButton") && !Part("QuitButton"));
     Assert.False(Part("Star1") || Printed("[sound] starSound1") || Printed("[sound] winEndDingSound"));
-    // The next level is unlocked whenever the score count completes, as ShowBestScore's comment says.
-    Assert.True(LevelManager.IsUnlocked(4));
-    Commands.Execute("click RestartAfterFailButton");
+    Assert.False(LevelManager.IsUnlocked(4));
+    // Enter presses the focused retry button, not the hidden continue button.
+    Commands.Execute("key Return");
     Assert.Equal(2, Host.output.FindAll(l => l == "[scene] Level3").Count);
     Assert.Equal(3, LevelManager.levelNo);
     Assert.Empty(Host.errors);
@@ -105,6 +103,22 @@ public class ResultsDialogTests : EngineTest
     Assert.False(Part("NewHighScoreMessage") || Part("NewBestNumerOfMovesMessage"));
     Commands.Execute("click ContinueButton");
     Assert.True(Printed("[scene] GameWonScene") && !Printed("[scene] LoadingScene"));
+    Assert.Empty(Host.errors);
+  }
+
+  [Fact]
+  public void J9_TimeModeOnAPanelWithoutItsCounterOrNewBestMessagesStillShowsTheButtons()
+  {
+    EndLevelDialogController dialog = Results(3);
+    dialog.timeCountingText = null;
+    dialog.newHighScoreMessage = null;
+    dialog.newBestNumberOfMovesMessage = null;
+    dialog.numberOfMoves = 12;
+    dialog.previousBestNumberOfMoves = 15;
+    dialog.StartCountingTime(75f, 90f);
+    Host.RunSeconds(0.5f);
+    Assert.Equal(new[] { "1:15", "12 MOVES" }, new[] { Text("TimeText"), Text("NumberOfMovesText") });
+    Assert.True(Part("ContinueButton") && Part("QuitButton"));
     Assert.Empty(Host.errors);
   }
 }

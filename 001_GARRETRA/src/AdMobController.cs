@@ -806,21 +806,17 @@ public class AdMobController : MonoBehaviour
     {
         Debug.Log("AdMobController::HandleRewardBasedVideoClosed event received");
 
-        // Listeners are notified and a replacement is requested only after a reward. A video
-        // closed early does neither.
-        if (isRewardVideoCompleted)
+        // Listeners are notified and a replacement is requested whether or not the reward was
+        // earned, so a video closed early does not end rewarded ads for the session.
+        // FindObjectsOfType finds only active objects present at this moment.
+        RewardAdListener[] listeners = FindObjectsOfType<RewardAdListener>();
+        foreach (RewardAdListener listener in listeners)
         {
-            // FindObjectsOfType finds only active objects present at this moment.
-            RewardAdListener[] listeners = FindObjectsOfType<RewardAdListener>();
-            foreach (RewardAdListener listener in listeners)
-            {
-                listener.OnRewardVideoClosed();
-            }
-
-            isRewardVideoLoaded = false;
-            RequestRewardBasedVideo();
+            listener.OnRewardVideoClosed();
         }
-        
+
+        isRewardVideoLoaded = false;
+        RequestRewardBasedVideo();
     }
 
     public static void HandleRewardBasedVideoRewarded(object sender, Reward args)

@@ -11,7 +11,9 @@ public class BurstParticleScript : MonoBehaviour {
         }
 
         emitter = GetComponent<ParticleEmitter>();
-        emitter.GetComponent<Renderer>().sortingLayerName = "ParticleLayer";
+        if (emitter) {
+            emitter.GetComponent<Renderer>().sortingLayerName = "ParticleLayer";
+        }
     }
 
     void Update() {

@@ -310,6 +310,10 @@ public class EndLevelDialogController : GenericDialogController
 
 		} else if (timeTMP) {
 			timeTMP.text = Util.GetTimeTextFromSeconds (targetTimeInSeconds);
+
+			// With no counter to call back, the time is done at once.
+			isCountingDone = true;
+			Invoke ("ShowBestTime", .25f);
 		}
 
 	}
@@ -317,7 +321,7 @@ public class EndLevelDialogController : GenericDialogController
 	public virtual void ShowBestTime(){
 
 		// Lower time is better. A previous best of 0 means no record and never passes this test.
-		if (previousBestTimeInSeconds > timeInSeconds) {
+		if (newHighScoreMessage && previousBestTimeInSeconds > timeInSeconds) {
 			newHighScoreMessage.SetActive (true);
 
 			if (newHighScoreMessage.GetComponent<PulsationScript> ()) {
@@ -336,7 +340,7 @@ public class EndLevelDialogController : GenericDialogController
 
 			// A previous best of 0 means no record yet, so the first finished run never shows the
 			// new-best message.
-			if (previousBestNumberOfMoves != 0 && numberOfMoves < previousBestNumberOfMoves) {
+			if (newBestNumberOfMovesMessage && previousBestNumberOfMoves != 0 && numberOfMoves < previousBestNumberOfMoves) {
 				newBestNumberOfMovesMessage.SetActive (true);
 
 				if (newBestNumberOfMovesMessage.GetComponent<PulsationScript> ()) {
@@ -427,6 +431,7 @@ public class EndLevelDialogController : GenericDialogController
 		if (numOfStarsEarned > 3) {
 			numOfStarsEarned = 3;
 		}
+		this.numOfStarsEarned = numOfStarsEarned;
 
 		StartCoroutine ("ShowStars");
 
@@ -513,8 +518,11 @@ public class EndLevelDialogController : GenericDialogController
 			bestScoreCountingText.GetComponent<EndStarScript> ().StartGlowing ();
 		} 
 
-		// Unlocks the level after the current one each time the score count completes.
-		LevelManager.SetUnlocked (LevelManager.levelNo + 1);
+		// Unlocks the level after the current one when the score count completes at or above the
+		// minimum needed to continue.
+		if (score >= minimumScoreToContinue) {
+			LevelManager.SetUnlocked (LevelManager.levelNo + 1);
+		}
 
 
 
@@ -561,7 +569,9 @@ public class EndLevelDialogController : GenericDialogController
 		}
 
 		if (buttonController) {
-			buttonController.SetActiveButton (mContinueButton.GetComponent<GenericButton>());
+			// Focus goes to the first button shown: continue (or quit without one), or retry on failure.
+			GameObject focusedButton = score < minimumScoreToContinue ? restartAfterFailButton : (mContinueButton ? mContinueButton : quitButton);
+			buttonController.SetActiveButton (focusedButton.GetComponent<GenericButton>());
 		}
 	}
 	

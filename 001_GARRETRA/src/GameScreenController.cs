@@ -270,7 +270,7 @@ public override void AdjustPositions()
 	public override void Update()
 	{
 		base.Update();
-		if (lastBannerAdDIsplayTime==0 && Time.time-lastBannerAdDIsplayTime>90)
+		if (Time.time-lastBannerAdDIsplayTime>90)
 		{
 			lastBannerAdDIsplayTime=Time.time;
 			ShowBannerAd(true);
@@ -299,7 +299,7 @@ public override void AdjustPositions()
 			{
 				tutorialDialogController.Hide();
 			}
-			else if (optionsDialogController && GameEventManager.state!=GameEventManager.GameStateGameOverWin && GameEventManager.state!=GameEventManager.GameStateGameOverWin)
+			else if (optionsDialogController && GameEventManager.state!=GameEventManager.GameStateGameOverWin && GameEventManager.state!=GameEventManager.GameStateGameOverLost)
 			{
 				if ((endLevelDialogController && endLevelDialogController.IsVisible()) || (lostLevelDialogController && lostLevelDialogController.IsVisible()))
 					return;

@@ -203,6 +203,15 @@ public class GameServicesManager : MonoBehaviour
     private void OnSignInFailed()
     {
         Debug.Log("GameServicesManager::OnSignInFailed");
+        // The login button was hidden when sign-in started, so the player can try again.
+        if (loginGameServiceButton)
+        {
+            loginGameServiceButton.SetActive(true);
+        }
+        if (OnSignInFailedEvent != null)
+        {
+            OnSignInFailedEvent();
+        }
     }
 
     private void OnSignedOut()

@@ -160,8 +160,9 @@ public class GenericButton : MonoBehaviour {
         
         mIsClicked = IsValidClick();
         
-        // Buttons inside a container plane never report clicks to the handler from here.
-        if (mButtonHandler != null && !mContainerPlane) {
+        // Buttons inside a container plane never report clicks to the handler from here, and a
+        // release that is not a valid click reports nothing.
+        if (mButtonHandler != null && !mContainerPlane && mIsClicked) {
             mButtonHandler.HandleButtonClick(this);
         }
         
@@ -313,7 +314,6 @@ public class GenericButton : MonoBehaviour {
         if (Time.timeScale == 0f)
         {
             InvokeClickHandler();
-            return;
         }
         else
         {
@@ -322,7 +322,8 @@ public class GenericButton : MonoBehaviour {
             Invoke("InvokeClickHandler", 0.01f);
         }
         
-        // Only reached on the unpaused path.
+        // Hiding the down state here also covers the paused path, where the delayed hide cannot
+        // fire.
         if (mContainerPlane)
         {
             mContainerPlane.MouseUpFromButton();

@@ -79,9 +79,8 @@ public class HelpBoardController:ScreenController
 		scrollingPanelTop.transform.position=new Vector3(scrollingPanelTop.transform.position.x, top, scrollingPanelTop.transform.position.z);
 
 		GameObject scrollingPanel=GameObject.Find("HelpScrollingPlane");
-		// Half of the half extent, which is a quarter of the world height. For example, extents 4
-		// give 2.
-		float scrollingPanelHalfHeight=scrollingPanel.GetComponent<BoxCollider>().bounds.extents.y/2;
+		// The half extent is half the panel's world height.
+		float scrollingPanelHalfHeight=scrollingPanel.GetComponent<BoxCollider>().bounds.extents.y;
 		Debug.Log("topBarHalfHeight="+topBarHeight+" scrollingPanelHalfHeight="+scrollingPanelHalfHeight);
 		// For example, top 5, bar height 1 and value 2 place the centre at y = 2.
 		scrollingPanel.transform.position=new Vector3(scrollingPanel.transform.position.x, 

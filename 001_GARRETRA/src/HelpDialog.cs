@@ -45,7 +45,7 @@ public class HelpDialog : MonoBehaviour
             return;
         }
 
-        dialogAnimator.SetTrigger("Running");
+        dialogAnimator.SetBool("Running", true);
     }
 
     public void Show(string message)
@@ -58,7 +58,11 @@ public class HelpDialog : MonoBehaviour
     {
         StopAllCoroutines();
 
-        // Unlike Show, this has no null check, so it throws if no animator was found.
+        if (dialogAnimator == null)
+        {
+            return;
+        }
+
         dialogAnimator.SetBool("Running", false);
     }
 }

@@ -15,10 +15,10 @@ public class HelpScreenController : ScreenController
 		GameObject titlePlane=GameObject.Find("TitlePlane");
 		
 		float topPosition=cameraTopPosition.y;
-        float topBarHalfHeight=titlePlane.GetComponent<BoxCollider>().bounds.extents.y*titlePlane.transform.localScale.y;
+        float topBarHalfHeight=titlePlane.GetComponent<BoxCollider>().bounds.extents.y;
 		Debug.Log(string.Concat("titleBarHeight=", topBarHalfHeight));
 		
-		titlePlane.transform.position=new Vector3(titlePlane.transform.position.x, cameraTopPosition.y-topBarHalfHeight/2.0f, titlePlane.transform.position.z);
+		titlePlane.transform.position=new Vector3(titlePlane.transform.position.x, cameraTopPosition.y-topBarHalfHeight, titlePlane.transform.position.z);
 		
 		GameObject bottomBarPlane=GameObject.Find("ScrollingPlaneBottomBar");
         float bottomBarHalfHeight=bottomBarPlane.GetComponent<BoxCollider>().bounds.extents.y;

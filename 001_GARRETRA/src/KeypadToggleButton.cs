@@ -11,9 +11,8 @@ public class KeypadToggleButton : ToggleButton {
 	public override void Start () 
     {
         base.Start();
-        SetIsOn(PlayerPrefs.GetInt("keypadVisible") == 1);
-        // This second call overrides the stored setting, so the keypad always starts visible.
-        SetIsOn(true);
+        // The keypad starts visible until the player hides it.
+        SetIsOn(PlayerPrefs.GetInt("keypadVisible", 1) == 1);
 	}
 
     public override void Awake()

@@ -20,10 +20,9 @@ public class PauseBoardController : ScreenController
 
 	public override void Hide()
 	{
-		gameObject.SetActive(false);
-
+		// Deactivated once the slide-out ends; an inactive object would not run the tween.
 		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(0, gameObject.transform.position.y - 220, gameObject.transform.position.z), "ignoretimescale", true, "time", 3.5f,
-			"easetype", iTween.EaseType.easeOutElastic, "delay", 0));
+			"easetype", iTween.EaseType.easeOutElastic, "delay", 0, "oncomplete", "Deactivate"));
 	}
 
 	public override void Show()

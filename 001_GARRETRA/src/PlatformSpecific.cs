@@ -16,7 +16,8 @@ public class PlatformSpecific : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		if (!android && kindle)
+		// Kindle-only objects are hidden everywhere but on a Kindle device.
+		if (!android && kindle && !Util.IsKindle())
 		{
 			gameObject.SetActive(false);
 		}

@@ -26,6 +26,8 @@ public class PooledAudioSource : MonoBehaviour {
     /// Stops the Audio Source from playing
     /// </summary>
     public void Stop() {
+        // A pending OnDonePlaying would otherwise free the source while its next sound plays.
+        CancelInvoke("OnDonePlaying");
         isAvailable = true;
         audioSource.loop = false;
         audioSource.Stop();
@@ -37,7 +39,9 @@ public class PooledAudioSource : MonoBehaviour {
     /// <param name="audioClipToPlay"></param>
     /// <param name="volume"></param>
     public void Loop(AudioClip audioClipToPlay, float volume) {
-        // No OnDonePlaying is scheduled, so the source stays taken until Stop.
+        // No OnDonePlaying is scheduled, and one left from an earlier sound is cancelled, so the
+        // source stays taken until Stop.
+        CancelInvoke("OnDonePlaying");
         isAvailable = false;
         audioSource.loop = true;
         audioSource.pitch = 1;

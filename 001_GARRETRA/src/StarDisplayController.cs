@@ -15,6 +15,7 @@ public class StarDisplayController : MonoBehaviour
 	
 	public int numOfStars;
 	public int currentStarIndex = 0;
+	private bool isOriginalScaleCaptured;
 	
 	public AudioClip[] starSounds;
 	
@@ -23,16 +24,19 @@ public class StarDisplayController : MonoBehaviour
     #region public member functions
 	/// <summary>
 	/// originalScale must have at least as many slots as starObjs, or this throws. Stars are
-	/// captured and then hidden every time the object is enabled.
+	/// captured the first time the object is enabled, and hidden every time.
 	/// </summary>
 	void OnEnable()
 	{
 		int i = 0;
 		foreach(GameObject star in starObjs)
 		{
-			originalScale[i++]=star.transform.localScale;
+			if (!isOriginalScaleCaptured)
+				originalScale[i]=star.transform.localScale;
+			i++;
 			star.transform.localScale = Vector3.zero;
 		}
+		isOriginalScaleCaptured = true;
 		
 		
 	}
@@ -65,6 +69,7 @@ public class StarDisplayController : MonoBehaviour
 		i = Mathf.Clamp( i, 0, 3 );
 		
 		numOfStars = i;
+		currentStarIndex = 0;
 		
 		if(numOfStars > 0)
 		{

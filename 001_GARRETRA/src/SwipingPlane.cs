@@ -124,6 +124,10 @@ public class SwipingPlane:PassThroughPlane {
 
     //-------------------------------
     public override void OnMouseUp() {
+        // The press was ignored too, so the drag points are an earlier swipe's.
+        if(GenericDialogController.isDialogVisible) {
+            return;
+        }
         Debug.Log("SwipingPlane::OnMouseUp");
         v3Delta = GetHitPoint();
         v3Delta.y = v3LastPos.y;

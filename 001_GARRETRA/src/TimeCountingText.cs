@@ -38,7 +38,7 @@ public class TimeCountingText : CountingText {
 
     protected void onTweenFloatUpdateCallBack(float newValue) {
 
-        if(newValue != timeCurrentValueInSeconds) {
+        if(newValue != timeCurrentValueInSeconds || timeString == string.Empty) {
             string text = Util.GetTimeTextFromSeconds(newValue);
             // The sound plays only when the formatted text changes, not every frame, so ticks
             // track visible steps.

@@ -273,7 +273,7 @@ public class TitleBoardController : SectionController
 		bool buttonIsAlignedToTop = true;
 		float xRightSpace = topRight.x;
 		float xLeftSpace = topLeft.x;
-		float zPos = quitButton.transform.position.z;
+		float zPos = quitButton ? quitButton.transform.position.z : transform.position.z;
 		float offset = 0;
 
 		// adjust top-right buttons
@@ -300,12 +300,12 @@ public class TitleBoardController : SectionController
 		
 		
 		if(twitterButton) {
-			twitterButton.transform.position = new Vector3(topLeft.x + helpButtonWidth, bottomLeft.y - helpButtonHeight - offset, helpButton.transform.position.z);
+			twitterButton.transform.position = new Vector3(topLeft.x + helpButtonWidth, bottomLeft.y - helpButtonHeight - offset, zPos);
 			twitterButton.SetActive(false);
 		}
 		
 		if(facebookButton) {
-			facebookButton.transform.position = new Vector3(topLeft.x + helpButtonWidth, bottomLeft.y + helpButtonHeight - offset, helpButton.transform.position.z);
+			facebookButton.transform.position = new Vector3(topLeft.x + helpButtonWidth, bottomLeft.y + helpButtonHeight - offset, zPos);
 			facebookButton.SetActive(false);
 		}
 		

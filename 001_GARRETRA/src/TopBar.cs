@@ -83,9 +83,10 @@ public class TopBar : MonoBehaviour {
 
         scoreTextMesh = scoreTrans.Find("ScoreStatText").GetComponent<EasyFontTextMesh>();
         timeTextMesh = topBar.transform.Find("TimeStat/TimeStatText").GetComponent<EasyFontTextMesh>();
-        // The baseline scale is captured on every layout pass; a pass that runs mid-zoom records
-        // the enlarged scale as the new baseline.
-        scoreTextMeshOriginalScale = new Vector3(scoreTextMesh.transform.localScale.x, scoreTextMesh.transform.localScale.y, scoreTextMesh.transform.localScale.z);
+        // The baseline scale is captured on the first layout pass only, so a pass that runs
+        // mid-zoom does not record the enlarged scale.
+        if (scoreTextMeshOriginalScale == Vector3.zero)
+            scoreTextMeshOriginalScale = new Vector3(scoreTextMesh.transform.localScale.x, scoreTextMesh.transform.localScale.y, scoreTextMesh.transform.localScale.z);
 
         GameEventManager.TriggerMonoStartedEvent(this.gameObject);
 

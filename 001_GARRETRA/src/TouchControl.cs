@@ -114,11 +114,12 @@ public class TouchControl : MonoBehaviour
 								touch.phase == TouchPhase.Moved)
 						{
 							float jumpTouchButtonTimeDelta = Time.time - jumpTouchButtonStartTime;
-							// After a hold over 0.15 s the start time is pushed far ahead, so the
-							// delta goes negative and this branch cannot fire again until a new
-							// touch begins.
+							// A hold over 0.15 s is a full jump. The start time is then pushed far
+							// ahead, so the delta goes negative and this branch cannot fire again
+							// until a new touch begins.
 							if (jumpTouchButtonTimeDelta > 0.15)
 							{
+								doJump = true;
 								jumpTouchButtonStartTime = Time.time + 3.6e6f;
 							}
 						}

@@ -19,7 +19,7 @@ public class YesNoDialogController : MessageDialogController {
 	
 	public override void Show(bool shouldShow, bool shouldAdjustPosition, string text)
 	{
-		base.Show(shouldShow, shouldAdjustPosition);
+		base.Show(shouldShow, shouldAdjustPosition, text);
 		
 		if(shouldShow)
 		{

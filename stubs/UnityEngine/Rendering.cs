@@ -197,13 +197,6 @@ namespace UnityEngine
       Host.Print("[animation] " + name + " " + stateName);
     }
 
-    // A trigger stays set until a transition uses it; there are no transitions here.
-    public void SetTrigger(string name)
-    {
-      mBools[name] = true;
-      Host.Print("[animation] " + this.name + " " + name);
-    }
-
     public void SetBool(string name, bool value) { mBools[name] = value; }
 
     public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
