@@ -79,6 +79,7 @@ public class ButtonTests : EngineTest
     Assert.False(button.mIsClicked);
     Release(button, 3.5f, 0);
     Assert.False(button.mIsClicked);
+    Assert.Equal(2, Clicks("Play"));
   }
 
   [Fact]
@@ -442,6 +443,16 @@ public class AdTests : EngineTest
     AdMobController.ShowRewardVideo();
     Assert.False(Printed("[ad] rewarded video shown"));
   }
+
+  [Fact]
+  public void RewardedVideoClosedBeforeItsRewardStillTellsListenersAndRequestsAnother()
+  {
+    Make<RewardAdListener>("Shop");
+    AdMobController.isRewardVideoCompleted = false;
+    AdMobController.HandleRewardBasedVideoClosed(null, System.EventArgs.Empty);
+    Assert.True(Printed("RewardAdListener::OnRewardVideoClosed Shop"));
+    Assert.True(Printed("AdMobController::RequestRewardBasedVideo"));
+  }
 }
 
 /// <summary>Screen layout helpers placed from the 14 by 10 fit of the GUI camera, and again after a rotation (J16).</summary>
@@ -637,6 +648,27 @@ public class LayoutTests : EngineTest
   }
 
   [Fact]
+  public void KindleOnlyObjectsShowOnlyOnAKindle()
+  {
+    PlatformSpecific elsewhere = Make<PlatformSpecific>("KindleBadge");
+    elsewhere.kindle = true;
+    Host.Step();
+    Assert.False(elsewhere.gameObject.activeSelf);
+    Host.deviceModel = "Amazon KFTT";
+    try
+    {
+      PlatformSpecific onKindle = Make<PlatformSpecific>("KindleBadge");
+      onKindle.kindle = true;
+      Host.Step();
+      Assert.True(onKindle.gameObject.activeSelf);
+    }
+    finally
+    {
+      Host.deviceModel = "PC";
+    }
+  }
+
+  [Fact]
   public void TouchControlPlacesItsButtonsInTheBottomCornersAndReportsTouches()
   {
     TouchControl touch = null;
@@ -659,6 +691,14 @@ public class LayoutTests : EngineTest
     Host.Step();
     Assert.True(touch.moveLeft && touch.doSmallJump);
     Assert.False(touch.moveRight || touch.shouldStopJump);
+    Input.touches = new[] { new Touch { position = Host.ScreenPointOf(touch.guiJump), phase = TouchPhase.Stationary } };
+    bool jumped = false;
+    for (int i = 0; i < 12; i++)
+    {
+      Host.Step();
+      jumped |= touch.doJump;
+    }
+    Assert.True(jumped);
     Input.touches = new[] { new Touch { position = Host.ScreenPointOf(touch.guiJump), phase = TouchPhase.Ended } };
     Host.Step();
     Assert.True(touch.shouldStopJump);

@@ -79,5 +79,13 @@ public class SoundFxManagerTests : EngineTest
 
     sound.TurnOn(true);
     Assert.True(loop.audioSource.isPlaying);
+
+    // A source stopped mid-sound keeps the music it loops next.
+    PooledAudioSource reused = sound.audioSources[5];
+    reused.Play(click);
+    reused.Stop();
+    reused.Loop(music, 1f);
+    Host.RunSeconds(1);
+    Assert.True(reused.IsLooping() && !reused.isAvailable);
   }
 }

@@ -104,6 +104,21 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
+  public void J10_YesNoDialogShowsItsQuestionAndTheAnswerReachesTheGame()
+  {
+    StartGame();
+    // The game hides the dialog at its start, so it is found among the inactive objects.
+    YesNoDialogController yesNo = System.Linq.Enumerable.First(Host.LiveObjects(), go => go.name == "YesNoDialog").GetComponent<YesNoDialogController>();
+    yesNo.Show(true, false, "Leave the level?");
+    Host.RunSeconds(1f);
+    Assert.Equal("Leave the level?", Commands.TextOf(GameObject.Find("YesNoDialog/Text")));
+    Commands.Execute("click YesButton");
+    Assert.True(yesNo.isYes);
+    Assert.Equal("TitleScene", LoadingScreenController.nextSceneName);
+    Assert.Empty(Host.errors);
+  }
+
+  [Fact]
   public void J5_HelpScenePagesThroughItsItemsAndGoesBackToTheTitle()
   {
     Commands.Start("HowToPlayScene");

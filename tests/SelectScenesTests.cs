@@ -34,6 +34,10 @@ public class SelectScenesTests : EngineTest
     Commands.Execute("drag ScrollingPlane -5");
     Commands.Execute("wait 0.5");
     Assert.Equal(-16f, PlaneX(), 2);
+    Object.FindObjectOfType<CantPlayLevelDialogController>().Show(true, false);
+    Commands.Execute("click ScrollingPlane");
+    Assert.Equal(-16f, PlaneX(), 2);
+    Commands.Execute("click OkButton");
 
     for (int i = 0; i < 15; i++) Commands.Execute("click 12");
     Assert.Equal("LevelSelectScene", Application.loadedLevelName);

@@ -46,8 +46,15 @@ public class SettingsAndServicesTests : EngineTest, System.IDisposable
   public void SignInShowsTheButtonsIsRememberedSubmitsAndSignOutHidesThem()
   {
     Run("TitleScene");
-    Commands.Execute("click LoginGameServiceButton");
     GameServicesManager services = GameServicesManager.GetInstance();
+    bool failed = false;
+    services.OnSignInFailedEvent += () => failed = true;
+    GameObject login = GameObject.Find("LoginGameServiceButton");
+    login.SetActive(false);
+    services.GetComponent<PlatformGameServicesProxy>().OnSignInFailed();
+    Assert.True(login.activeSelf && failed && !services.IsSignedIn());
+
+    Commands.Execute("click LoginGameServiceButton");
     Assert.True(services.IsSignedIn());
     Assert.Null(GameObject.Find("LoginGameServiceButton"));
     Assert.NotNull(GameObject.Find("AchievementButton"));

@@ -75,6 +75,25 @@ public class TitleScenesTests : EngineTest
   }
 
   [Fact]
+  public void TitleBoardLaysOutItsSocialButtonsWithoutAQuitOrHelpIcon()
+  {
+    Make<SoundFxManager>("SoundFxManager");
+    GameObject twitter = null;
+    Host.Build(() =>
+    {
+      new GameObject("GUICamera", typeof(Camera)).GetComponent<Camera>().orthographic = true;
+      foreach (string name in new[] { "TitlePlane", "ButtonsPlane", "BottomPlane" }) new GameObject(name, typeof(BoxCollider));
+      twitter = new GameObject("TwitterButton", typeof(BoxCollider));
+      new GameObject("TitleBoard").AddComponent<TitleBoardController>();
+    });
+    Host.RunSeconds(0.5f);
+    Screen.width = 800;
+    Host.RunSeconds(0.5f);
+    Assert.False(twitter.activeSelf);
+    Assert.Empty(Host.errors);
+  }
+
+  [Fact]
   public void OptionsShowSavedSettingsAndResetClearsProgress()
   {
     PlayerPrefs.file = Path.GetTempFileName();

@@ -199,6 +199,15 @@ public class WidgetsTests : EngineTest
     Assert.Equal("", message.text);
     Assert.Equal(Vector3.zero, stars.starObjs[2].transform.localScale);
     Assert.False(Printed("[sound] star3"));
+
+    // Shown again after the object is enabled again: from the first star, to the scene's scale.
+    stars.gameObject.SetActive(false);
+    stars.gameObject.SetActive(true);
+    stars.ShowStars(3, new[] { "Good", "Great", "Perfect" });
+    Host.RunSeconds(2.1f);
+    Assert.Equal("Good", message.text);
+    Host.RunSeconds(6f);
+    Assert.Equal(Vector3.one, stars.starObjs[2].transform.localScale);
   }
 
   static bool Tweening(Component c) { return c.GetComponent<iTween>() != null; }

@@ -40,6 +40,7 @@ public static partial class Scenes
     GameButton<RubberButton>("QuitButton", lost.transform, 0, -2f, "QUIT", lost);
     GameEndLevelDialog();
     YesNoDialogController yesNo = GameDialog<YesNoDialogController>("YesNoDialog", "QUIT THE LEVEL?");
+    Obj<TextMesh>("Text", yesNo.transform, 0, 1f);
     yesNo.dialogClosedFunction.targetTag = "GameController";
     yesNo.dialogClosedFunction.functionName = "YesNoDialogClosed";
     GameButton<RubberButton>("YesButton", yesNo.transform, -2f, -2f, "YES", yesNo);
