@@ -197,7 +197,12 @@ namespace UnityEngine
       Host.Print("[animation] " + name + " " + stateName);
     }
 
-    public void SetBool(string name, bool value) { mBools[name] = value; }
+    /// <summary>Sets a bool parameter; a change is printed, as the state it leads to would show.</summary>
+    public void SetBool(string name, bool value)
+    {
+      if (GetBool(name) != value) Host.Print("[animation] " + this.name + " " + name + "=" + value);
+      mBools[name] = value;
+    }
 
     public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
   }
