@@ -322,8 +322,8 @@ public class GenericButton : MonoBehaviour {
             Invoke("InvokeClickHandler", 0.01f);
         }
         
-        // Hiding the down state here also covers the paused path, where the delayed hide cannot
-        // fire.
+        // Both paths release the container plane and hide the down state here; while paused the
+        // delayed hide could not fire.
         if (mContainerPlane)
         {
             mContainerPlane.MouseUpFromButton();

@@ -124,7 +124,8 @@ public class SwipingPlane:PassThroughPlane {
 
     //-------------------------------
     public override void OnMouseUp() {
-        // The press was ignored too, so the drag points are an earlier swipe's.
+        // While a dialog shows the press was ignored too, so the drag points would be an earlier
+        // swipe's.
         if(GenericDialogController.isDialogVisible) {
             return;
         }
