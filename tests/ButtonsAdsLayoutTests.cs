@@ -2,7 +2,7 @@ using GARRETRA;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Buttons and keyboard or joystick navigation (J12).</summary>
+/// <summary>Buttons and keyboard or joystick navigation.</summary>
 public class ButtonTests : EngineTest
 {
   readonly IButtonHandler handler;
@@ -355,7 +355,7 @@ public class ButtonTests : EngineTest
   }
 }
 
-/// <summary>Banner and interstitial ads through a screen, consent and the rewarded video (J15).</summary>
+/// <summary>Banner and interstitial ads through a screen, consent and the rewarded video.</summary>
 public class AdTests : EngineTest
 {
   readonly ScreenController screen;
@@ -455,7 +455,7 @@ public class AdTests : EngineTest
   }
 }
 
-/// <summary>Screen layout helpers placed from the 14 by 10 fit of the GUI camera, and again after a rotation (J16).</summary>
+/// <summary>Screen layout helpers placed from the 14 by 10 fit of the GUI camera, and again after a rotation.</summary>
 public class LayoutTests : EngineTest
 {
   readonly Camera cam;

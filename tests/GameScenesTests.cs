@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game screen (J8, with J5's in-game help), the help scene (J5) and the game won screen (J11).</summary>
+/// <summary>The game screen (with its in-game help), the help scene and the game won screen.</summary>
 public class GameScenesTests : EngineTest
 {
   static void StartGame()
@@ -13,7 +13,7 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
-  public void J8_GameStartsPausesAndTogglesOptionsAndShowsTheTutorialOnce()
+  public void GameStartsPausesAndTogglesOptionsAndShowsTheTutorialOnce()
   {
     StartGame();
     GameScreenController screen = GameScreenController.instance;
@@ -51,7 +51,7 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
-  public void J8_HelpBoardOpensOverTheGameClosesBackAndBackLeadsToTheTitle()
+  public void HelpBoardOpensOverTheGameClosesBackAndBackLeadsToTheTitle()
   {
     StartGame();
     Commands.Execute("click HelpButton");
@@ -76,7 +76,7 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
-  public void J8_WinAndEveryThirdLossShowAnInterstitialAndLossesShowTheLostDialog()
+  public void WinAndEveryThirdLossShowAnInterstitialAndLossesShowTheLostDialog()
   {
     StartGame();
     GameEventManager.TriggerGameOverWin();
@@ -104,7 +104,7 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
-  public void J10_YesNoDialogShowsItsQuestionAndTheAnswerReachesTheGame()
+  public void YesNoDialogShowsItsQuestionAndTheAnswerReachesTheGame()
   {
     StartGame();
     // The game hides the dialog at its start, so it is found among the inactive objects.
@@ -119,7 +119,7 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
-  public void J5_HelpScenePagesThroughItsItemsAndGoesBackToTheTitle()
+  public void HelpScenePagesThroughItsItemsAndGoesBackToTheTitle()
   {
     Commands.Start("HowToPlayScene");
     Assert.NotNull(GameObject.Find("HelpScrollingPlane/Page1/NonTV"));
@@ -140,7 +140,7 @@ public class GameScenesTests : EngineTest
   }
 
   [Fact]
-  public void J11_GameWonScreenPlaysTheWinSoundsAndItsButtonsWork()
+  public void GameWonScreenPlaysTheWinSoundsAndItsButtonsWork()
   {
     Commands.Start("GameWonScene");
     Assert.True(Printed("[sound] winGameSound") && Printed("[sound] winGameSound2"));

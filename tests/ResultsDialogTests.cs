@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The level results dialog (J9) in the game scene: score mode, failing, time mode and the buttons.</summary>
+/// <summary>The level results dialog in the game scene: score mode, failing, time mode and the buttons.</summary>
 public class ResultsDialogTests : EngineTest
 {
   static readonly string[] messages = { "Good", "Great", "Perfect" };
@@ -25,7 +25,7 @@ public class ResultsDialogTests : EngineTest
   static string Text(string name) { return Commands.TextOf(Part(name)); }
 
   [Fact]
-  public void J9_ResultsShowStarsScoreAndBestThenContinueLoadsTheNextLevel()
+  public void ResultsShowStarsScoreAndBestThenContinueLoadsTheNextLevel()
   {
     Results(3).StartCounting(25, 40, 0, 2, messages);
     Host.RunSeconds(5f);
@@ -41,7 +41,7 @@ public class ResultsDialogTests : EngineTest
   }
 
   [Fact]
-  public void J9_StarsFollowTheScoreAndButtonsWaitForTheCountThenQuitGoesToTheTitle()
+  public void StarsFollowTheScoreAndButtonsWaitForTheCountThenQuitGoesToTheTitle()
   {
     EndLevelDialogController dialog = Results(3);
     // The caller's three stars give way to the score's: 12 points earn one.
@@ -64,7 +64,7 @@ public class ResultsDialogTests : EngineTest
   }
 
   [Fact]
-  public void J9_BelowTheMinimumShowsTheLoseMessageAndFailButtonsAndRetryReloadsTheLevel()
+  public void BelowTheMinimumShowsTheLoseMessageAndFailButtonsAndRetryReloadsTheLevel()
   {
     Results(3).StartCounting(5, 40, 0, 0, new string[0]);
     Assert.Equal("GAME OVER", Text("YouWinText"));
@@ -81,7 +81,7 @@ public class ResultsDialogTests : EngineTest
   }
 
   [Fact]
-  public void J9_TimeModeCountsTheTimeShowsRecordsAndMovesAndTheLastLevelLeadsToTheGameWonScene()
+  public void TimeModeCountsTheTimeShowsRecordsAndMovesAndTheLastLevelLeadsToTheGameWonScene()
   {
     EndLevelDialogController dialog = Results(20);
     dialog.numberOfMoves = 12;
@@ -107,7 +107,7 @@ public class ResultsDialogTests : EngineTest
   }
 
   [Fact]
-  public void J9_TimeModeOnAPanelWithoutItsCounterOrNewBestMessagesStillShowsTheButtons()
+  public void TimeModeOnAPanelWithoutItsCounterOrNewBestMessagesStillShowsTheButtons()
   {
     EndLevelDialogController dialog = Results(3);
     dialog.timeCountingText = null;

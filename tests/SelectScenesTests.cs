@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6 level select and J7 card-set select, driven through the typed commands.</summary>
+/// <summary>Level select and card-set select, driven through the typed commands.</summary>
 public class SelectScenesTests : EngineTest
 {
   /// <summary>Starts a scene, sets the saved progress, then reaches the scene again as the game does.</summary>

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4 sound settings and J14 game services, through the title scene and kept between runs.</summary>
+/// <summary>Sound settings and game services, through the title scene and kept between runs.</summary>
 public class SettingsAndServicesTests : EngineTest, System.IDisposable
 {
   readonly string prefs = Path.GetTempFileName();

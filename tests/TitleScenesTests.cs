@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 boot and loading scenes; the title's J2 boards and exit, J3 options, J5 help pages and J10 UIEvents dialogs.</summary>
+/// <summary>Boot and loading scenes; the title's boards and exit, options, help pages and UIEvents dialogs.</summary>
 public class TitleScenesTests : EngineTest
 {
   static bool Running(string dialog) { return GameObject.Find(dialog).GetComponent<Animator>().GetBool("Running"); }

@@ -12,7 +12,7 @@ public class CountingListener : MonoBehaviour
   void OnCountingCompleted(CountingText sender) { heard = sender; }
 }
 
-/// <summary>HUD widgets and effects (J17).</summary>
+/// <summary>HUD widgets and effects.</summary>
 public class WidgetsTests : EngineTest
 {
   public WidgetsTests()
