@@ -53,11 +53,11 @@ public class AdMobController : MonoBehaviour
     public static bool isRewardVideoCompleted = false;
     
     //the GDPR consets is definded by Google with "npa" ( non-personal ads) or "pa" (personalized ad)
-    public static void SetConsent(string new_consent)
+    public static void SetConsent(string consent)
     {
         // Only the exact string "npa" selects non-personalized ads. Any other value, null
         // included, selects personalized.
-        if (new_consent == "npa")
+        if (consent == "npa")
         {
             npa = "1";
         }
@@ -91,8 +91,7 @@ public class AdMobController : MonoBehaviour
         }
 
         // With no stored choice the default "npa" applies, so ads are requested non-personalized.
-        string npaPlayerPrefs = PlayerPrefs.GetString("GDPR_npa", "npa");
-        SetConsent(npaPlayerPrefs);
+        SetConsent(PlayerPrefs.GetString("GDPR_npa", "npa"));
     }
 
     // Use this for initialization

@@ -190,8 +190,7 @@ public class LevelButton : RubberButton
 			
 				LevelManager.SetUnlocked(levelNo);
 				
-				string lastUnlockedLevelNoKey = "lastUnlockedLevelNumber";
-				PlayerPrefs.SetInt(lastUnlockedLevelNoKey, levelNo);
+				PlayerPrefs.SetInt("lastUnlockedLevelNumber", levelNo);
 			}
 			Application.LoadLevel("TileSelectScreen");
 		}
@@ -202,8 +201,7 @@ public class LevelButton : RubberButton
 			// With no dialog assigned, clicking a locked level does nothing beyond the log.
 			if (cantPlayLevelDialog)
 			{
-				GenericDialogController cantPlayLevelDialogController = cantPlayLevelDialog.GetComponent<GenericDialogController>();
-				cantPlayLevelDialogController.Show(true, false);
+				cantPlayLevelDialog.GetComponent<GenericDialogController>().Show(true, false);
 			}
 			
 		}

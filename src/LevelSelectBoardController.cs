@@ -32,9 +32,9 @@ public class LevelSelectBoardController : ScreenController {
 		// FindObjectsOfType returns only active objects, so buttons under an inactive board would
 		// be missed.
 		LevelButton[] buttons=FindObjectsOfType<LevelButton>();
-		foreach(LevelButton lb in buttons)
+		foreach(LevelButton button in buttons)
 		{
-			lb.UpdateText();
+			button.UpdateText();
 		}
 		// The board is always left inactive afterwards, even if it was visible before the call.
 		this.gameObject.SetActive(false);
@@ -48,7 +48,6 @@ public class LevelSelectBoardController : ScreenController {
 	    int lastPlayedLevelNumber=LevelManager.GetLastPlayedLevelNumber();
 	    int lastNewlyUnlockedLevelNumber=LevelManager.GetLastNewlyUnlockedLevelNumber();
 	    
-		string key="lastUnlockedLevelNumber";
 		Debug.Log(string.Concat("lastUnlockedLevelNumber=", lastPlayedLevelNumber));
 		bool alreadyFocused=false;
 		LevelButton[] worlds=FindObjectsOfType<LevelButton>();
@@ -57,9 +56,9 @@ public class LevelSelectBoardController : ScreenController {
 		ScrollingPlane scrollingPlane=null;
 		if(GameObject.Find("WorldScrollingPlane"))
 		{
-			swipingPlane=GameObject.Find("WorldScrollingPlane").GetComponent<SwipingPlane>() as SwipingPlane;
+			swipingPlane=GameObject.Find("WorldScrollingPlane").GetComponent<SwipingPlane>();
 		}
-	    scrollingPlane=GameObject.Find("WorldScrollingPlane").GetComponent<ScrollingPlane>() as ScrollingPlane;
+	    scrollingPlane=GameObject.Find("WorldScrollingPlane").GetComponent<ScrollingPlane>();
 		if(scrollingPlane)
 		{
 			// This restores the scroll position that Hide saved, or 0 when none was saved.
@@ -69,7 +68,7 @@ public class LevelSelectBoardController : ScreenController {
 		
 		for(int i=0; i < worlds.Length; i++)
 		{
-			LevelButton worldButton=worlds[i] as LevelButton;
+			LevelButton worldButton=worlds[i];
 			string levelNumber=worldButton.name;
 			
 			Debug.Log(string.Concat("levelNumber=", levelNumber));
@@ -104,7 +103,7 @@ public class LevelSelectBoardController : ScreenController {
 		// temporary:
 		for(int i=0; i < worlds.Length; i++)
 		{
-			LevelButton worldButton=worlds[i] as LevelButton;
+			LevelButton worldButton=worlds[i];
 			string levelNumber=worldButton.name;
 			
 			Debug.Log(string.Concat("levelNumber=", levelNumber));
@@ -153,8 +152,8 @@ public class LevelSelectBoardController : ScreenController {
 		// The total score text is optional, and the board works without it.
 		if(transform.Find("WorldScrollingPlane/Anchor1/TotalScore"))
 		{
-			TextMesh tMesh=(transform.Find("WorldScrollingPlane/Anchor1/TotalScore") as Transform).GetComponent<TextMesh>();
-			tMesh.text=string.Empty+totalScore;
+			TextMesh totalScoreText=transform.Find("WorldScrollingPlane/Anchor1/TotalScore").GetComponent<TextMesh>();
+			totalScoreText.text=string.Empty+totalScore;
 		}
 		
 		if(Util.FindInChildren(this.gameObject, "Title"))
@@ -265,9 +264,7 @@ public class LevelSelectBoardController : ScreenController {
 	
 	public override void HandleButtonClick(GenericButton button)
 	{
-		string buttonName=button.name;
-		
-		if(buttonName=="HomeButton")
+		if(button.name=="HomeButton")
 		{
 			screenController.GotoMainMenu();
 		}

@@ -25,8 +25,8 @@ public class RandomDelaySoundPlayback : MonoBehaviour
         // While disabled it stays silent but keeps rescheduling, so sounds resume on re-enable.
         if (this.isActiveAndEnabled)
         {
-            AudioClip s = sounds[UnityEngine.Random.Range(0, sounds.Length)];
-            SoundFxManager.GetInstance().Play(s);
+            AudioClip clip = sounds[UnityEngine.Random.Range(0, sounds.Length)];
+            SoundFxManager.GetInstance().Play(clip);
         }
 		float delay = Random.Range(minDelayInSeconds, maxDelayInSeconds);
 		Invoke("PlaySound", delay);

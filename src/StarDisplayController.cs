@@ -58,17 +58,17 @@ public class StarDisplayController : MonoBehaviour
         }
 	}
 	
-	public void ShowStars(int i, string[] messages)
+	public void ShowStars(int starCount, string[] messages)
 	{
 		this.messages = messages;
 		
-		Debug.Log("display stars with " + i);
+		Debug.Log("display stars with " + starCount);
 		
 		// Never more than 3 stars. starObjs, starSounds and messages need at least that many
 		// entries, or AnimateStar goes out of range.
-		i = Mathf.Clamp( i, 0, 3 );
+		starCount = Mathf.Clamp( starCount, 0, 3 );
 		
-		numOfStars = i;
+		numOfStars = starCount;
 		currentStarIndex = 0;
 		
 		if(numOfStars > 0)

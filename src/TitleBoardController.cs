@@ -229,13 +229,13 @@ public class TitleBoardController : SectionController
 	}
 
 	public override void AdjustPositions() {
-		Camera mainCamera = GameObject.Find("GUICamera").GetComponent<Camera>();
+		Camera guiCamera = GameObject.Find("GUICamera").GetComponent<Camera>();
 		// The camera is fitted to 14:10 before any screen corner is converted, so the corners
 		// describe the fitted view.
-		Util.FitAspectRatio(14f, 10f, mainCamera);
-		Vector3 bottomLeft = mainCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
-		Vector3 topLeft = mainCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
-		Vector3 topRight = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+		Util.FitAspectRatio(14f, 10f, guiCamera);
+		Vector3 bottomLeft = guiCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
+		Vector3 topLeft = guiCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
+		Vector3 topRight = guiCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 
 		if(Util.isTV()){
 			// On TV the top corners move inward: 0.5 in from the left and top, 0.3 from the right
