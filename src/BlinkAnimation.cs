@@ -11,8 +11,8 @@ public class BlinkAnimation : MonoBehaviour {
     public void Start() {
         // Scale to one cell: 2 by 2 gives 0.5, 0.5; sharedMaterial changes reach all its
         // renderers.
-        Vector2 offest_ = new Vector2((float)1 / (float)columns, (float)1 / (float)rows);
-        GetComponent<Renderer>().sharedMaterial.SetTextureScale("_MainTex", offest_);
+        Vector2 cellScale = new Vector2((float)1 / (float)columns, (float)1 / (float)rows);
+        GetComponent<Renderer>().sharedMaterial.SetTextureScale("_MainTex", cellScale);
     }
 
     public void Blink() {

@@ -46,7 +46,7 @@ public class GameScreenController : ScreenController
 
 	private Camera guiCamera;
 	
-	private float lastBannerAdDIsplayTime;
+	private float lastBannerAdDisplayTime;
 	
 	public int numberOfLoses=0;
 	public static int numberOfWins=0;
@@ -122,8 +122,8 @@ public override void AdjustPositions()
 		if (!guiCamera)
 			guiCamera=GameObject.Find("GUICamera").GetComponent<Camera>();
 			
-		Vector3 topLeft=guiCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
-		Vector3 topRight=guiCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
+		Vector3 bottomLeft=guiCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
+		Vector3 topLeft=guiCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
 		
 	if (Util.isTV())
 	{
@@ -270,9 +270,9 @@ public override void AdjustPositions()
 	public override void Update()
 	{
 		base.Update();
-		if (Time.time-lastBannerAdDIsplayTime>90)
+		if (Time.time-lastBannerAdDisplayTime>90)
 		{
-			lastBannerAdDIsplayTime=Time.time;
+			lastBannerAdDisplayTime=Time.time;
 			ShowBannerAd(true);
 		}
 		

@@ -172,9 +172,9 @@ public class GenericButton : MonoBehaviour {
 
     virtual public void OnMouseDrag()
     {
-        Vector3 clickPosition = GetHitPoint();
+        Vector3 dragPosition = GetHitPoint();
 
-        float distance = Vector3.Distance(clickPosition, mClickWorldPosition);
+        float distance = Vector3.Distance(dragPosition, mClickWorldPosition);
 
         if (mDragMaxDistance < Mathf.Abs(distance))
         {
@@ -205,9 +205,9 @@ public class GenericButton : MonoBehaviour {
         {
             return true;
         }
-        Vector2 newScreen = GetScreenHitPoint();
-        float dist2 = Vector2.Distance(newScreen, oldMousePos);
-        if (dist2 < 20f && dt < 3.0f)
+        Vector2 releaseScreenPosition = GetScreenHitPoint();
+        float screenDistance = Vector2.Distance(releaseScreenPosition, oldMousePos);
+        if (screenDistance < 20f && dt < 3.0f)
         {    
             return true;
         }

@@ -26,7 +26,7 @@ public class HelpBoardController:ScreenController
 		if (Util.FindInChildren(this.gameObject, "Title"))
 			Util.FindInChildren(this.gameObject, "Title").SetActive(false);
 		
-		SwipingPlane scrollingPlane=GameObject.Find("HelpScrollingPlane").GetComponent<SwipingPlane>();
+		SwipingPlane swipingPlane=GameObject.Find("HelpScrollingPlane").GetComponent<SwipingPlane>();
 				
 		Hide();
 	}
@@ -124,16 +124,16 @@ public class HelpBoardController:ScreenController
 			return;
 
 
-		string name=button.name;
-		if (name=="HomeButton" || name=="CloseHelpDialogButton")
+		string buttonName=button.name;
+		if (buttonName=="HomeButton" || buttonName=="CloseHelpDialogButton")
 		{
 			if (screenController)
 				screenController.GotoMainMenu();
 			else
 			{
-				GameScreenController sc=FindObjectOfType<GameScreenController>();
-				if (sc)
-					sc.OnHelpScreenClosed();
+				GameScreenController gameScreenController=FindObjectOfType<GameScreenController>();
+				if (gameScreenController)
+					gameScreenController.OnHelpScreenClosed();
 				// In game the board was instantiated, so closing re-enables the game's GUI camera
 				// and then destroys the board.
 				Destroy(gameObject);
@@ -146,10 +146,10 @@ public class HelpBoardController:ScreenController
 			LoadingScreenController.nextSceneName="GameScene";
 			Application.LoadLevel("LoadingScene");
 		}
-		if (name=="AcknowledgementsButton")
+		if (buttonName=="AcknowledgementsButton")
 		{
-			UIEvents sc=FindObjectOfType<UIEvents>();
-			sc.ShowAcknowlegmentDialog();
+			UIEvents uiEvents=FindObjectOfType<UIEvents>();
+			uiEvents.ShowAcknowlegmentDialog();
 		}
 		
 	}

@@ -40,14 +40,13 @@ public class HelpScreenController : ScreenController
 		    GameObject childGameObject=helpScrollingPlane.transform.GetChild(i).gameObject;
 		 	if(childGameObject.tag=="Item")
 		 	{
-				GameObject go=childGameObject;
-				if(go.transform.Find("TV"))
+				if(childGameObject.transform.Find("TV"))
 				{
-					go.transform.Find("TV").gameObject.SetActive(isTV);
+					childGameObject.transform.Find("TV").gameObject.SetActive(isTV);
 				}
-				if(go.transform.Find("NonTV"))
+				if(childGameObject.transform.Find("NonTV"))
 				{
-					go.transform.Find("NonTV").gameObject.SetActive(!isTV);
+					childGameObject.transform.Find("NonTV").gameObject.SetActive(!isTV);
 				}
 		 	} 
 		} 
@@ -100,7 +99,7 @@ public class HelpScreenController : ScreenController
         }
 		if(button.name=="ThanksButton" && thanksDialog)
 		{
-			GenericDialogController dialogController=thanksDialog.GetComponent<GenericDialogController>() as GenericDialogController;
+			GenericDialogController dialogController=thanksDialog.GetComponent<GenericDialogController>();
 			dialogController.Show(true, false);
 		}
 		if(button.name=="MoreGamesButton")

@@ -98,30 +98,30 @@ public class SliderBar : MonoBehaviour
 			
 			// Product of x scales up the hierarchy; its inverse turns world widths into local
 			// units.
-			float scaleIndexConvert = this.transform.localScale.x;
+			float worldToLocalScale = this.transform.localScale.x;
 			
 			for(Transform p=this.transform.parent;p;p=p.parent){
-				scaleIndexConvert*=p.transform.localScale.x;
+				worldToLocalScale*=p.transform.localScale.x;
 			}
 			
-			scaleIndexConvert = 1.0f/scaleIndexConvert;
-			float width = bounds.x * scaleIndexConvert;
+			worldToLocalScale = 1.0f/worldToLocalScale;
+			float width = bounds.x * worldToLocalScale;
 			
-			float orig = this.transform.position.x;
+			float pivotX = this.transform.position.x;
 			
 			// Offset from the pivot in local units. With width 4 and the cursor 1 local unit right
 			// of the pivot, the value is 25 when maxValue is 100.
-			float curr = (mousePos.x - orig) * scaleIndexConvert;
+			float localOffset = (mousePos.x - pivotX) * worldToLocalScale;
 			
-			value = (curr/width)*maxValue;
+			value = (localOffset/width)*maxValue;
 			
 			if(value <0) value=0;
 			if(value> maxValue) value=maxValue;
 			
 			// Broadcasts the value to every GameObject in the scene each frame of the drag, and no
 			// receiver is required.
-			GameObject[] obj=GameObject.FindObjectsOfType<GameObject>();
-			foreach(GameObject o in obj){
+			GameObject[] allObjects=GameObject.FindObjectsOfType<GameObject>();
+			foreach(GameObject o in allObjects){
 				o.SendMessage(messageToSend, value,SendMessageOptions.DontRequireReceiver);
 			}
 			
@@ -140,7 +140,7 @@ public class SliderBar : MonoBehaviour
 			// only if none is found.
 			for(int i=0;i<Camera.allCameras.Length;i++)
 			{
-				if(Camera.allCameras[i].orthographic && (Camera.allCameras[i] as Object).name.IndexOf("GUI")==0)
+				if(Camera.allCameras[i].orthographic && Camera.allCameras[i].name.IndexOf("GUI")==0)
 				{
 					cam=Camera.allCameras[i];
 				}
@@ -227,13 +227,13 @@ public class SliderBar : MonoBehaviour
                 animation[animationName].enabled = false;
 
                 Vector2 bounds = new Vector2(GetComponent<Collider>().bounds.size.x, GetComponent<Collider>().bounds.size.y);
-                float scaleIndexConvert = this.transform.localScale.x;
+                float worldToLocalScale = this.transform.localScale.x;
                 for (Transform p = this.transform.parent; p; p = p.parent)
                 {
-                    scaleIndexConvert *= p.transform.localScale.x;
+                    worldToLocalScale *= p.transform.localScale.x;
                 }
-                scaleIndexConvert = 1.0f / scaleIndexConvert;
-                float width = bounds.x * scaleIndexConvert;
+                worldToLocalScale = 1.0f / worldToLocalScale;
+                float width = bounds.x * worldToLocalScale;
                 // The thumb sits at width * fraction, measured from the local origin.
                 thumb.transform.localPosition = new Vector3(width * (value / maxValue), thumb.transform.localPosition.y, thumb.transform.localPosition.z);
             

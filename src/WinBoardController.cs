@@ -69,9 +69,7 @@ public class WinBoardController : ScreenController {
     }
 
     public override void HandleButtonClick(GenericButton button) {
-        string thisButtonName = button.name;
-       
-        if (thisButtonName == "HomeButton") {
+        if (button.name == "HomeButton") {
             gameScreenController.ShowInterstitial();
         }
         
