@@ -35,7 +35,7 @@ public class GameEventManager {
     public delegate void GameEvent();
     public delegate void GameMessage(string message);
 
-    public delegate void MonoStartedEvent(GameObject GameObject);
+    public delegate void MonoStartedEvent(GameObject startedObject);
 
     public delegate void GameEventShowPopup(string message,AudioClip audioClip);
 
@@ -115,15 +115,15 @@ public class GameEventManager {
         monoStartedEventObjectsToWaitFor.Add(gameObject);
     }
 
-    public static void TriggerMonoStartedEvent(GameObject myGameObject) {
+    public static void TriggerMonoStartedEvent(GameObject startedObject) {
         if (MonoStarted != null)
-            MonoStarted(myGameObject);
+            MonoStarted(startedObject);
 
         // Removes only the first match, so an object added twice needs two triggers.
         for (int i = 0; i < monoStartedEventObjectsToWaitFor.Count; i++) {
-            GameObject gameObject = (GameObject)monoStartedEventObjectsToWaitFor[i];
+            GameObject waitingObject = (GameObject)monoStartedEventObjectsToWaitFor[i];
 
-            if (myGameObject == gameObject) {
+            if (startedObject == waitingObject) {
                 monoStartedEventObjectsToWaitFor.RemoveAt(i);
                 break;
             }

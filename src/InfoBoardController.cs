@@ -48,10 +48,8 @@ public class InfoBoardController : ScreenController
 	//this function will be called when button was clicked
 	public override void HandleButtonClick(GenericButton button)
 	{
-		string buttonName = button.name;
-
 		// Matches the button's GameObject name exactly, so renaming the object breaks this branch.
-		if (buttonName == "HomeButton")
+		if (button.name == "HomeButton")
 		{
 			// The click starts before GotoMainMenu is called.
 			SoundFxManager.GetInstance().Play(SoundFxManager.GetInstance().buttonClickSound);

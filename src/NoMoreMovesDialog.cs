@@ -19,8 +19,7 @@ public class NoMoreMovesDialog : GenericDialogController {
     {
         // Children are looked up before base.Awake so they exist for any base setup; a missing
         // child throws here.
-        var bestNumberTransform = transform.Find("BestNumberOfRemainingPegs");
-        bestNumberOfRemainingPegTMP = bestNumberTransform.GetComponent<TextMeshPro>();
+        bestNumberOfRemainingPegTMP = transform.Find("BestNumberOfRemainingPegs").GetComponent<TextMeshPro>();
         previousBestNumberOfRemainingPegTMP = transform.Find("PreviousBestNumberOfRemainingPegs").GetComponent<TextMeshPro>();
         base.Awake();
     }

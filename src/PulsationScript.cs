@@ -52,10 +52,10 @@ public class PulsationScript : MonoBehaviour
 	{
 		while (true)
 		{
-			float chosenFrequency = Random.Range(0.5f, frequency / 2);
-			iTween.PunchScale(gameObject, new Vector3(0.8f, 0.8f, 1f), chosenFrequency);
+			float pulseDuration = Random.Range(0.5f, frequency / 2);
+			iTween.PunchScale(gameObject, new Vector3(0.8f, 0.8f, 1f), pulseDuration);
 			float timer = 0;
-			while (timer < chosenFrequency)
+			while (timer < pulseDuration)
 			{
 				yield return 0;
 				timer += Time.deltaTime;

@@ -21,7 +21,7 @@ public class SwipingPlane:PassThroughPlane {
     float fStartTime;
     Vector3 topLeftPosition;
     Vector3 topRightPosition;
-    float halfScreenDistance;
+    float screenWorldWidth;
     bool bTranslating;
     public GenericButton previousButton;
     public GenericButton nextButton;
@@ -55,18 +55,17 @@ public class SwipingPlane:PassThroughPlane {
         }
 
         //Sort the list by x position
-        pageContainerArrayList = pageContainerArrayList.OrderBy(go => go.transform.position.x).ToList();
+        pageContainerArrayList = pageContainerArrayList.OrderBy(page => page.transform.position.x).ToList();
 
         topLeftPosition = customCamera.ScreenToWorldPoint(new Vector3(0, 0, 0));
         topRightPosition = customCamera.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0));
-        // Despite the name, this is the full screen width in world units, right edge minus left
-        // edge.
-        halfScreenDistance = topRightPosition.x - topLeftPosition.x;
+        // The full screen width in world units, right edge minus left edge.
+        screenWorldWidth = topRightPosition.x - topLeftPosition.x;
 
         for(int i = 0; i < pageContainerArrayList.Count; i++) {
-            Transform highliter = pageContainerArrayList[i].transform.Find("Highlighter");
-            if(highliter) {
-                highliter.gameObject.SetActive(false);
+            Transform highlighter = pageContainerArrayList[i].transform.Find("Highlighter");
+            if(highlighter) {
+                highlighter.gameObject.SetActive(false);
             }
         }
 
@@ -195,9 +194,7 @@ public class SwipingPlane:PassThroughPlane {
             if(currentPageIndex < 0) {
                 currentPageIndex = 0;
             }
-            GameObject objectToFocus = pageContainerArrayList[currentPageIndex].gameObject;
-
-            focusToGameObject(objectToFocus);
+            focusToGameObject(pageContainerArrayList[currentPageIndex].gameObject);
             SoundFxManager.GetInstance().Play(SoundFxManager.GetInstance().joystickNavSound);
         } else if(Input.GetKeyDown(KeyCode.RightArrow) || horizontalAxisMove > 0) {
             isPageNavActive = false;
@@ -209,8 +206,7 @@ public class SwipingPlane:PassThroughPlane {
                 currentPageIndex = pageContainerArrayList.Count - 1;
             }
 
-            GameObject objectToFocus = pageContainerArrayList[currentPageIndex].gameObject;
-            focusToGameObject(objectToFocus);
+            focusToGameObject(pageContainerArrayList[currentPageIndex].gameObject);
             SoundFxManager.GetInstance().Play(SoundFxManager.GetInstance().joystickNavSound);
         }
 
@@ -244,30 +240,30 @@ public class SwipingPlane:PassThroughPlane {
             Debug.Log("SwipingPlane::Update currentItemIndex=" + currentPageIndex);
 
             //Find the closest page
-            GameObject bestTaget = pageContainerArrayList[currentPageIndex].gameObject;
+            GameObject bestTarget = pageContainerArrayList[currentPageIndex].gameObject;
             // Acts as an upper bound: if no page is nearer the camera than this, the current page
             // is kept.
-            float closestDistanceSqr = 90000f;
+            float closestDistance = 90000f;
             Camera cam = customCamera;
             for(int i = 0; i < pageContainerArrayList.Count; i++) {
-                float dSqrToTarget = Vector3.Distance(pageContainerArrayList[i].transform.position, cam.transform.position);
-                if(dSqrToTarget < closestDistanceSqr) {
-                    closestDistanceSqr = dSqrToTarget;
-                    bestTaget = pageContainerArrayList[i].gameObject;
+                float distanceToTarget = Vector3.Distance(pageContainerArrayList[i].transform.position, cam.transform.position);
+                if(distanceToTarget < closestDistance) {
+                    closestDistance = distanceToTarget;
+                    bestTarget = pageContainerArrayList[i].gameObject;
                 }
             }
 
             // If the drag left a different page closest to the camera, snap to that one.
-            if(currentPageIndex != GetPageNumberFromPage(bestTaget.GetComponent<PageContainer>()) - 1) {
-                currentPageIndex = GetPageNumberFromPage(bestTaget.GetComponent<PageContainer>()) - 1;
+            if(currentPageIndex != GetPageNumberFromPage(bestTarget.GetComponent<PageContainer>()) - 1) {
+                currentPageIndex = GetPageNumberFromPage(bestTarget.GetComponent<PageContainer>()) - 1;
                 FocusToPageNumber(currentPageIndex + 1);
             } else {
-                Debug.Log("mousePosDiff=" + mousePosDiff + " halfScreenDistance=" + halfScreenDistance);
+                Debug.Log("mousePosDiff=" + mousePosDiff + " halfScreenDistance=" + screenWorldWidth);
 
                 // Otherwise a drag longer than an eighth of the screen width flips one page. With
                 // a 16-unit screen, more than 2 units is needed. Dragging left, a negative diff,
                 // goes to the next page.
-                if(Mathf.Abs(mousePosDiff) > (halfScreenDistance / 8f)) {
+                if(Mathf.Abs(mousePosDiff) > (screenWorldWidth / 8f)) {
                     if(mousePosDiff < 0) {
                         Debug.Log("index incereasing");
                         //next
@@ -365,32 +361,32 @@ public class SwipingPlane:PassThroughPlane {
         currentTargetGameObject = targetGameObject;
         // Moves the plane so the target's local x lands at 0. A page at local x 10 with scale 0.5
         // puts the plane at x -5.
-        float n = -(targetGameObject.transform.localPosition.x * transform.localScale.x);
-        iTween.MoveTo(gameObject, iTween.Hash("x", n, "time", duration, "delay", 0, "easeType", easeType, "oncomplete", "onDoneFocusing"));
+        float targetX = -(targetGameObject.transform.localPosition.x * transform.localScale.x);
+        iTween.MoveTo(gameObject, iTween.Hash("x", targetX, "time", duration, "delay", 0, "easeType", easeType, "oncomplete", "onDoneFocusing"));
 
         for(int i = 0; i < pageContainerArrayList.Count; i++) {
-            Transform highliter = pageContainerArrayList[i].transform.Find("Highlighter");
+            Transform highlighter = pageContainerArrayList[i].transform.Find("Highlighter");
             if(pageContainerArrayList[i] == targetGameObject) {
-                if(highliter) {
-                    highliter.gameObject.SetActive(false);
+                if(highlighter) {
+                    highlighter.gameObject.SetActive(false);
                 }
                 currentPageIndex = i;
 
             } else {
-                if(highliter) {
-                    highliter.gameObject.SetActive(false);
+                if(highlighter) {
+                    highlighter.gameObject.SetActive(false);
                 }
             }
         }
     }
     public override void HandleButtonClick(GenericButton button) {
         // This is the current page's 1-based number.
-        int newPageIndex = currentPageIndex + 1;
+        int currentPageNumber = currentPageIndex + 1;
         if(button.name == "NextButton") {
-            FocusToPageNumber(newPageIndex + 1);
+            FocusToPageNumber(currentPageNumber + 1);
         }
         if(button.name == "PreviousButton") {
-            FocusToPageNumber(newPageIndex - 1);
+            FocusToPageNumber(currentPageNumber - 1);
         }
         // Both buttons stay hidden during the tween, and onDoneFocusing sets them for the new
         // position.

@@ -80,7 +80,7 @@ public class TitleScreenController : ScreenController
 			// Delegates compare by target and method, so removing a new instance removes the
 			// earlier subscription.
 			gameServicesManager.OnSignInFailedEvent -= new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInFailed);
-			gameServicesManager.OnSignInSucceededEvent -= new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInSucceededd);
+			gameServicesManager.OnSignInSucceededEvent -= new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInSucceeded);
 		}
 	}
 
@@ -205,8 +205,7 @@ public class TitleScreenController : ScreenController
 				GotoMainMenu();
 			}
 			else{
-				UIEvents evt = FindObjectOfType<UIEvents>();
-				evt.ShowExitConfirmDialog();
+				FindObjectOfType<UIEvents>().ShowExitConfirmDialog();
 			}
 		}
 
@@ -267,8 +266,8 @@ public class TitleScreenController : ScreenController
 			gameServicesManager.OnSignInFailedEvent -= new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInFailed);
 			gameServicesManager.OnSignInFailedEvent += new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInFailed);
 			
-			gameServicesManager.OnSignInSucceededEvent -= new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInSucceededd);
-			gameServicesManager.OnSignInSucceededEvent += new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInSucceededd);
+			gameServicesManager.OnSignInSucceededEvent -= new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInSucceeded);
+			gameServicesManager.OnSignInSucceededEvent += new GameServicesManager.GameServiceManagerEvent(OnGameServicesSignInSucceeded);
 		}
 		
 		
@@ -327,16 +326,16 @@ public class TitleScreenController : ScreenController
 		GameObject promoPopup = GameObject.Find("PromoPopup");
 		Transform promoPopupTransform = promoPopup ? promoPopup.transform : null;
 		if(promoPopupTransform){
-			PromoPopupController label = promoPopupTransform.GetComponent<PromoPopupController>();
-			label.SetPromoLink(promoURL);
-			label.SetPromoImage(texture);
+			PromoPopupController promoPopupController = promoPopupTransform.GetComponent<PromoPopupController>();
+			promoPopupController.SetPromoLink(promoURL);
+			promoPopupController.SetPromoImage(texture);
 			// The popup starts 30 units below bottomPosition, then eases up over 3.2s until its
 			// centre sits half a sprite height above it. Example: a sprite 4 high ends with its
 			// centre at bottom + 2.
 			promoPopupTransform.transform.position = new Vector3(promoPopupTransform.transform.position.x,  bottomPosition.y - 30, promoPopupTransform.transform.position.z);
 			
-			Bounds b = promoPopupTransform.GetComponent<SpriteRenderer>().sprite.bounds;
-			iTween.MoveTo(promoPopupTransform.gameObject , iTween.Hash("y", bottomPosition.y + b.size.y/2, "time", 3.2f, "delay", 0, "easeType", iTween.EaseType.easeInOutExpo));
+			Bounds spriteBounds = promoPopupTransform.GetComponent<SpriteRenderer>().sprite.bounds;
+			iTween.MoveTo(promoPopupTransform.gameObject , iTween.Hash("y", bottomPosition.y + spriteBounds.size.y/2, "time", 3.2f, "delay", 0, "easeType", iTween.EaseType.easeInOutExpo));
 		}
 	}
 
@@ -353,7 +352,7 @@ public class TitleScreenController : ScreenController
 		optionsDialogController.Show();
 	}
 
-	private void OnGameServicesSignInSucceededd(){
+	private void OnGameServicesSignInSucceeded(){
 		// The leaderboard opens only for a sign-in started from the leaderboard button. The flag
 		// is cleared on every success.
 		if(shouldShowLeaderboardAfterGameServiceSignIn) {
@@ -476,8 +475,7 @@ public class TitleScreenController : ScreenController
 		else
 		if(button.name == "QuitButton" || button.name == "QuitIcon"){
 			Debug.Log ("QUitButton clicked");
-			UIEvents evt = FindObjectOfType<UIEvents>();
-			evt.ShowExitConfirmDialog();
+			FindObjectOfType<UIEvents>().ShowExitConfirmDialog();
 
 		}
 		else

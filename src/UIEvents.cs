@@ -168,9 +168,9 @@ public class UIEvents : MonoBehaviour
         visibleDialogCount --;
     }
 
-    public void ResetGameConfirmDialogEvent(GameObject value) {
+    public void ResetGameConfirmDialogEvent(GameObject clickedButton) {
 		
-		if(value == null) { 
+		if(clickedButton == null) { 
 			return;
 		}
 		
@@ -182,13 +182,13 @@ public class UIEvents : MonoBehaviour
 
 		// The answer is told apart by the clicked button's GameObject name. Renaming the button in
 		// the scene makes it match neither branch.
-		if (value.name.Equals("YesButton")) {
+		if (clickedButton.name.Equals("YesButton")) {
 			Debug.Log("Reset Game Confirm Dialog : Yes button clicked");
 			LevelManager.ResetStats();
             if (levelSelectBoardController) {
                 levelSelectBoardController.GetComponent<LevelSelectBoardController>().UpdateButtons();
             }
-		} else if (value.name.Equals("NoButton")) {
+		} else if (clickedButton.name.Equals("NoButton")) {
 			Debug.Log("Reset Game Confirm Dialog : No button clicked");
 		}
         
@@ -202,9 +202,9 @@ public class UIEvents : MonoBehaviour
         Invoke("DecreaseVisibleDialogCount", 0.5f);
     }
 
-    public void AcknowledgementDialogEvent(GameObject value) {
+    public void AcknowledgementDialogEvent(GameObject clickedButton) {
 		
-		if(value == null) { 
+		if(clickedButton == null) { 
 			return;
 		}
 		
@@ -217,14 +217,14 @@ public class UIEvents : MonoBehaviour
         acknowledgementDialog.GetComponent<HelpDialog>().Hide();
     }
 
-    public void ExitConfirmDialogEvent(GameObject value)
+    public void ExitConfirmDialogEvent(GameObject clickedButton)
     {
         SoundFxManager.GetInstance().Play(SoundFxManager.GetInstance().buttonClickSound);
 
-        if (value.name.Equals("YesButton")) {
+        if (clickedButton.name.Equals("YesButton")) {
             Debug.Log("Exit Confirm Dialog : Yes button clicked");
             Application.Quit();
-        } else if (value.name.Equals("NoButton")) {
+        } else if (clickedButton.name.Equals("NoButton")) {
             Debug.Log("Exit Confirm Dialog : No button clicked");
         }
 

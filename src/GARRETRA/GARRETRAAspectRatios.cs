@@ -35,12 +35,12 @@ public class GARRETRAAspectRatios : MonoBehaviour {
 		lastScreenWidth = Screen.width;
 		lastScreenHeight = Screen.height;
 		float distFromEdge = 0.25f;
-		float TopSuplement =  -0.1f;
+		float topSupplement =  -0.1f;
 		if (Util.isTV()) {
 			distFromEdge = 1.5f;
-			TopSuplement =  1.5f;
+			topSupplement =  1.5f;
 		}
-		TopSuplement = -0.8f;
+		topSupplement = -0.8f;
 
 
 		Camera cam = cameraObject;
@@ -53,28 +53,28 @@ public class GARRETRAAspectRatios : MonoBehaviour {
 		Vector3 topRightPosition = cam.ScreenToWorldPoint (new Vector3 (Screen.width, Screen.height, 0));
 		
 		//Score
-		Transform s = GameObject.Find("ScoreStat").transform;
-		BoxCollider scoreCollider = s.GetComponent<BoxCollider>();
+		Transform scoreStat = GameObject.Find("ScoreStat").transform;
+		BoxCollider scoreCollider = scoreStat.GetComponent<BoxCollider>();
 		// Centers on the top edge, e.g. corners at -7 and 7 with collider width 2 gives x = -1.
-		s.position = new Vector3((topRightPosition.x + topLeftPosition.x)/2 - scoreCollider.size.x / 2, centerTopPosition.y + TopSuplement, s.position.z);
+		scoreStat.position = new Vector3((topRightPosition.x + topLeftPosition.x)/2 - scoreCollider.size.x / 2, centerTopPosition.y + topSupplement, scoreStat.position.z);
 		scoreCollider.enabled = false;
 
 		//Options Button
-		Transform o = GameObject.Find("OptionsButton").transform;
-		BoxCollider2D o_optionsCollider = o.GetComponent<BoxCollider2D>();
-		o.position = new Vector3(topLeftPosition.x + o_optionsCollider.size.x / 2 + distFromEdge, centerTopPosition.y + TopSuplement, o.position.z);	
+		Transform optionsButton = GameObject.Find("OptionsButton").transform;
+		BoxCollider2D optionsCollider = optionsButton.GetComponent<BoxCollider2D>();
+		optionsButton.position = new Vector3(topLeftPosition.x + optionsCollider.size.x / 2 + distFromEdge, centerTopPosition.y + topSupplement, optionsButton.position.z);	
 
 		//Level number
-		Transform l = GameObject.Find("LevelNumber").transform;
-		BoxCollider levelCollider = l.GetComponent<BoxCollider>();
-		l.position = new Vector3(topRightPosition.x - levelCollider.size.x / 2 - distFromEdge, centerTopPosition.y + TopSuplement, l.position.z);
+		Transform levelNumber = GameObject.Find("LevelNumber").transform;
+		BoxCollider levelCollider = levelNumber.GetComponent<BoxCollider>();
+		levelNumber.position = new Vector3(topRightPosition.x - levelCollider.size.x / 2 - distFromEdge, centerTopPosition.y + topSupplement, levelNumber.position.z);
 		levelCollider.enabled = false;
 
 		//Player Health Bar
-		Transform h = GameObject.Find("PlayerHealthBar").transform;
-		BoxCollider healthCollider = h.GetComponent<BoxCollider>();
+		Transform healthBar = GameObject.Find("PlayerHealthBar").transform;
+		BoxCollider healthCollider = healthBar.GetComponent<BoxCollider>();
 		// Placed after the options button's full width plus the edge gap.
-		h.position = new Vector3(topLeftPosition.x + distFromEdge + o_optionsCollider.size.x, centerTopPosition.y+ TopSuplement, h.position.z);
+		healthBar.position = new Vector3(topLeftPosition.x + distFromEdge + optionsCollider.size.x, centerTopPosition.y+ topSupplement, healthBar.position.z);
 		healthCollider.enabled = false;
 	}
 
