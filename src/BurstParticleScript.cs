@@ -35,8 +35,8 @@ public class BurstParticleScript : MonoBehaviour {
     public void EmitAt(Vector3 position) {
         Debug.Log("Emit at");
         for (int i = 0; i < 360; i +=36) {
-            Vector3 v = new Vector3(0.5f*Mathf.Cos(0.017453292f*i), 0.5f*Mathf.Sin(0.017453292f*i), 0);
-            Vector3 x = v - position;
+            Vector3 pointOnCircle = new Vector3(0.5f*Mathf.Cos(0.017453292f*i), 0.5f*Mathf.Sin(0.017453292f*i), 0);
+            Vector3 offset = pointOnCircle - position;
         }
     }
     void Hide () {

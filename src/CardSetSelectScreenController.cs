@@ -30,22 +30,22 @@ public class CardSetSelectScreenController:ScreenController
 		
 		Util.FitAspectRatio(14f, 10f, Camera.main);
 		
-		// Despite the names, screen y 0 maps to the bottom edge in world space and Screen.height
+		// Screen y 0 maps to the bottom edge in world space and Screen.height
 		// maps to the top edge.
-		Vector3 topLeft=Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
-		Vector3 topRight=Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
+		Vector3 bottomLeft=Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
+		Vector3 topLeft=Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
 		
 		GameObject scrollingPlaneBottom=GameObject.Find("ScrollingPlaneBottomBar");
 		float bottomBarHalfHeight=scrollingPlaneBottom.GetComponent<BoxCollider>().bounds.extents.y;
 		// Adding the half height puts the bar's lower edge exactly on the bottom of the screen.
-		float bottom = topLeft.y + bottomBarHalfHeight;
+		float bottom = bottomLeft.y + bottomBarHalfHeight;
 		scrollingPlaneBottom.transform.position=new Vector3(scrollingPlaneBottom.transform.position.x, bottom, scrollingPlaneBottom.transform.position.z);
 
-		float top = topRight.y;
+		float top = topLeft.y;
 		GameObject scrollingPlaneTop=GameObject.Find("ScrollingPlaneTopBar");
 		scrollingPlaneTop.transform.position=new Vector3(scrollingPlaneTop.transform.position.x, top, scrollingPlaneTop.transform.position.z);
 		
-		top = topRight.y;
+		top = topLeft.y;
 		float topBarHalfHeight=scrollingPlaneTop.GetComponent<BoxCollider>().bounds.extents.y;
 		
 		GameObject scrollingPlane=GameObject.Find("ScrollingPlane");
@@ -56,7 +56,7 @@ public class CardSetSelectScreenController:ScreenController
 		scrollingPlane.transform.position=new Vector3(scrollingPlane.transform.position.x, top-(topBarHalfHeight+scrollingPanelHalfHeight), scrollingPlane.transform.position.z);
 		
 		// The midpoint of the top and bottom edges, which centres the dialog vertically.
-		cantPlayLevelDialog.transform.position=new Vector3(cantPlayLevelDialog.transform.position.x, topRight.y+(topLeft.y-topRight.y)/2f, cantPlayLevelDialog.transform.position.z);
+		cantPlayLevelDialog.transform.position=new Vector3(cantPlayLevelDialog.transform.position.x, topLeft.y+(bottomLeft.y-topLeft.y)/2f, cantPlayLevelDialog.transform.position.z);
 		cantPlayLevelDialog.SetActive(false);
 		
 		AdMobController.HideBannerAd();
@@ -70,8 +70,7 @@ public class CardSetSelectScreenController:ScreenController
 		
 		GameObject toggle=scrollingPlane.transform.Find("RandomToggle").gameObject;
 		
-		ToggleButton sc=toggle.GetComponent<ToggleButton>();
-		sc.SetIsOn(LevelManager.shouldDoRandomAlgorithm);
+		toggle.GetComponent<ToggleButton>().SetIsOn(LevelManager.shouldDoRandomAlgorithm);
 	}
 	
 	public override void Update()

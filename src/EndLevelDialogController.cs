@@ -610,9 +610,7 @@ public class EndLevelDialogController : GenericDialogController
 		for (int i = 0; i < starsArrayList.Count; i++) {
 
 
-			GameObject starGameObject = starsArrayList [i];
-			EndStarScript endStarScript = starGameObject.GetComponent<EndStarScript>();
-			endStarScript.Hide();
+			starsArrayList [i].GetComponent<EndStarScript>().Hide();
 		}
 
 

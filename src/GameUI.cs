@@ -201,14 +201,14 @@ public class GameUI : MonoBehaviour
             //setup the time
             if (GameObject.Find("Timer"))
             {
-                Transform TimerTransform = GameObject.Find("Timer").transform;
-                BoxCollider TimerButtonCollider = TimerTransform.GetComponent<BoxCollider>();
+                Transform timerTransform = GameObject.Find("Timer").transform;
+                BoxCollider timerCollider = timerTransform.GetComponent<BoxCollider>();
                 // Timer x is the sphere's x plus half of each width, so the two colliders touch.
-                TimerTransform.localPosition = new Vector3
+                timerTransform.localPosition = new Vector3
                     (
-                        (tmpTransform.transform.localPosition.x + tmpButtonCollider.size.x / 2 + TimerButtonCollider.size.x / 2),
+                        (tmpTransform.transform.localPosition.x + tmpButtonCollider.size.x / 2 + timerCollider.size.x / 2),
                         selectorYOffset, 0);
-                TimerButtonCollider.enabled = false;
+                timerCollider.enabled = false;
             }
         }
         else
@@ -229,11 +229,11 @@ public class GameUI : MonoBehaviour
             //setup the time
             if (GameObject.Find("Timer"))
             {
-                Transform TimerTransform = GameObject.Find("Timer").transform;
-                BoxCollider TimerButtonCollider = TimerTransform.GetComponent<BoxCollider>();
-                TimerTransform.localPosition = new Vector3
-                    (leftTopPosition.x + TimerButtonCollider.size.x / 2, selectorYOffset, 0);
-                TimerButtonCollider.enabled = false;
+                Transform timerTransform = GameObject.Find("Timer").transform;
+                BoxCollider timerCollider = timerTransform.GetComponent<BoxCollider>();
+                timerTransform.localPosition = new Vector3
+                    (leftTopPosition.x + timerCollider.size.x / 2, selectorYOffset, 0);
+                timerCollider.enabled = false;
             }
         }
 
@@ -279,8 +279,7 @@ public class GameUI : MonoBehaviour
         BoxCollider optionsButtonOriginalCollider = optionsButton.GetComponent<BoxCollider>();
         // This returns the screen y of the options button's bottom edge, using the collider size
         // without scale.
-        Vector3 pos = cameraObject.WorldToScreenPoint(new Vector3(0, optionsButton.transform.position.y - optionsButtonOriginalCollider.size.y / 2));
-        return pos.y;
+        return cameraObject.WorldToScreenPoint(new Vector3(0, optionsButton.transform.position.y - optionsButtonOriginalCollider.size.y / 2)).y;
     }
 
 

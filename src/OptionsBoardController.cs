@@ -19,24 +19,24 @@ public class OptionsBoardController : SectionController {
 		// During a game, reset is hidden; outside a game, restart and quit are hidden.
 		if(isDuringGame)
 		{
-			GameObject t=Util.FindInChildren(this.gameObject, "ResetGame");
-			if(t)
+			GameObject resetGameButton=Util.FindInChildren(this.gameObject, "ResetGame");
+			if(resetGameButton)
 			{
-				t.gameObject.SetActive(false);
+				resetGameButton.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			GameObject t1=Util.FindInChildren(this.gameObject, "RestartButton");
-			if(t1)
+			GameObject restartButton=Util.FindInChildren(this.gameObject, "RestartButton");
+			if(restartButton)
 			{
-				t1.gameObject.SetActive(false);
+				restartButton.gameObject.SetActive(false);
 			}
 			
-			GameObject t2=Util.FindInChildren(this.gameObject, "QuitButton");
-			if(t2)
+			GameObject quitButton=Util.FindInChildren(this.gameObject, "QuitButton");
+			if(quitButton)
 			{
-				t2.gameObject.SetActive(false);
+				quitButton.gameObject.SetActive(false);
 			}
 			
 		}
@@ -48,30 +48,30 @@ public class OptionsBoardController : SectionController {
 	// Update the values displayed by the slider/toggle
 	public void UpdateValues()
 	{
-		GameObject t=Util.FindInChildren(this.gameObject, "VibrationButton");
-		if(t)
+		GameObject control=Util.FindInChildren(this.gameObject, "VibrationButton");
+		if(control)
 		{
-			ToggleButton tb=t.GetComponent<ToggleButton>();
+			ToggleButton tb=control.GetComponent<ToggleButton>();
 			tb.SetIsOn(LManager.GetEnableVibration());
 		}
 		
-		float soundVolume=(SoundFxManager.GetInstance() as SoundFxManager).globalVolume;
-		(SoundFxManager.GetInstance() as SoundFxManager).SetGlobalVolume(soundVolume);
-		float musicVolume=(MusicManager.GetInstance() as MusicManager).globalVolume;
+		float soundVolume=SoundFxManager.GetInstance().globalVolume;
+		SoundFxManager.GetInstance().SetGlobalVolume(soundVolume);
+		float musicVolume=MusicManager.GetInstance().globalVolume;
 		Debug.Log (string.Concat("globalSoundVolume=", soundVolume, " globalMusicVolume=", musicVolume));
 
-		t=Util.FindInChildren(this.gameObject, "SoundVolume");
-		if(t)
+		control=Util.FindInChildren(this.gameObject, "SoundVolume");
+		if(control)
 		{
-			SliderBar sb=t.GetComponent<SliderBar>();
+			SliderBar sb=control.GetComponent<SliderBar>();
 			// The volume is scaled by 100 and rounded, so 0.42 becomes 42.
 			sb.SetValue(Mathf.RoundToInt(soundVolume*100));
 		}
 
-		t=Util.FindInChildren(this.gameObject, "MusicVolume");
-		if(t)
+		control=Util.FindInChildren(this.gameObject, "MusicVolume");
+		if(control)
 		{
-			SliderBar sb=t.GetComponent<SliderBar>();
+			SliderBar sb=control.GetComponent<SliderBar>();
 			sb.SetValue(Mathf.RoundToInt(musicVolume*100));
 		}
 	}
@@ -102,22 +102,22 @@ public class OptionsBoardController : SectionController {
 		
 		// RestartButton, CloseOptionsDialogButton and QuitButton must exist under this board when
 		// Awake runs.
-		GameObject t=Util.FindInChildren(this.gameObject, "RestartButton");
-		button=t.GetComponent<GenericButton>();
+		GameObject buttonObject=Util.FindInChildren(this.gameObject, "RestartButton");
+		button=buttonObject.GetComponent<GenericButton>();
 		if(button && !button.mButtonHandler)
 		{
 			button.mButtonHandler=sc;
 		}
 
-		t=Util.FindInChildren(this.gameObject, "CloseOptionsDialogButton");
-		button=t.GetComponent<GenericButton>();
+		buttonObject=Util.FindInChildren(this.gameObject, "CloseOptionsDialogButton");
+		button=buttonObject.GetComponent<GenericButton>();
 		if(button && !button.mButtonHandler)
 		{
 			button.mButtonHandler=sc;
 		}
 
-		t=Util.FindInChildren(this.gameObject, "QuitButton");
-		button=t.GetComponent<GenericButton>();
+		buttonObject=Util.FindInChildren(this.gameObject, "QuitButton");
+		button=buttonObject.GetComponent<GenericButton>();
 		if(button && !button.mButtonHandler)
 		{
 			button.mButtonHandler=sc;

@@ -23,7 +23,7 @@ public class PassThroughPlane : IButtonHandler
 	{
 		if(!customCamera)
 		{
-			customCamera=(Camera.main as Component).GetComponent<Camera>();
+			customCamera=Camera.main.GetComponent<Camera>();
 		}
 	}
 

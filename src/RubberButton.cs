@@ -78,8 +78,8 @@ public class RubberButton : GenericButton
         float maxScaleTime = 0.15f;
 
         // Only x and y are tweened, so z scale is left alone.
-        Hashtable ht2 = iTween.Hash("x", mOriginalScale.x * maxScaleFactor, "y", mOriginalScale.y * maxScaleFactor, "easetype", iTween.EaseType.easeInSine, "time", 0.05f, "ignoretimescale", true, "delay", 0, "oncomplete", "onCompleteZoomIn");
-        iTween.ScaleTo(this.gameObject, ht2);
+        Hashtable scaleArgs = iTween.Hash("x", mOriginalScale.x * maxScaleFactor, "y", mOriginalScale.y * maxScaleFactor, "easetype", iTween.EaseType.easeInSine, "time", 0.05f, "ignoretimescale", true, "delay", 0, "oncomplete", "onCompleteZoomIn");
+        iTween.ScaleTo(this.gameObject, scaleArgs);
     }
 
     public void onCompleteZoomIn()
@@ -93,8 +93,8 @@ public class RubberButton : GenericButton
         // animate it back to original scale
 
         float unZoomTime = 0.1f;
-        Hashtable ht2 = iTween.Hash("x", mOriginalScale.x, "y", mOriginalScale.y, "easetype", iTween.EaseType.easeInSine, "time", unZoomTime, "ignoretimescale", true, "delay", 0, "oncomplete", "onCompleteZoomOut");
-        iTween.ScaleTo(this.gameObject, ht2);
+        Hashtable scaleArgs = iTween.Hash("x", mOriginalScale.x, "y", mOriginalScale.y, "easetype", iTween.EaseType.easeInSine, "time", unZoomTime, "ignoretimescale", true, "delay", 0, "oncomplete", "onCompleteZoomOut");
+        iTween.ScaleTo(this.gameObject, scaleArgs);
     }
 
     public virtual void onCompleteZoomOut()

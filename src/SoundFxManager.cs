@@ -135,7 +135,7 @@ public class SoundFxManager : MonoBehaviour
 		PooledAudioSource pooledAudioSource ;
 		
 		// find a free source..
-		int currentIndex = currentAudioSourceIndex;
+		int startIndex = currentAudioSourceIndex;
 
 		// Here's the fun part, each time a sound is played, we grab the next audio source in our list, and move on circular
 		while (!(audioSources[currentAudioSourceIndex].isAvailable))
@@ -143,7 +143,7 @@ public class SoundFxManager : MonoBehaviour
 			currentAudioSourceIndex++;
 			if (currentAudioSourceIndex >= audioSources.Length) { currentAudioSourceIndex = 0; }
 
-			if (currentIndex == currentAudioSourceIndex) {
+			if (startIndex == currentAudioSourceIndex) {
 				break;
 			}
 		}
@@ -157,7 +157,7 @@ public class SoundFxManager : MonoBehaviour
 				currentAudioSourceIndex = 0; 
 			}
 		
-			currentIndex = currentAudioSourceIndex;
+			startIndex = currentAudioSourceIndex;
 			while (audioSources[currentAudioSourceIndex].audioSource.loop) {
 
 				currentAudioSourceIndex++;
@@ -165,7 +165,7 @@ public class SoundFxManager : MonoBehaviour
 					currentAudioSourceIndex = 0; 
 				}
 
-				if (currentIndex == currentAudioSourceIndex) {
+				if (startIndex == currentAudioSourceIndex) {
 					break;
 				}
 			}

@@ -63,23 +63,23 @@ public class TopBar : MonoBehaviour {
         centerTopPosition = guiCam.ScreenToWorldPoint(new Vector3(Screen.width /2, Screen.height, 0));
         float topOfScreenYOffset = guiCam.ScreenToWorldPoint(new Vector3(0, Screen.height ,0)).y / 2;
 
-        Vector3 centerLeftTopPosition = guiCam.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
-        Vector3 centerRightTopPosition = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        Vector3 topLeftPosition = guiCam.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
+        Vector3 topRightPosition = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
         Vector3 bottomRight = guiCam.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0));
 
         topBar.transform.position = new Vector3(centerTopPosition.x, centerTopPosition.y - topOfBarOffset * 0.8f - distanceBarYOffset, topBar.transform.position.z);
         
         Transform scoreTrans = topBar.transform.Find("ScoreStat");       
-        BoxCollider2D boxCollider = scoreTrans.GetComponent<BoxCollider2D>();
-        scoreTrans.localPosition = new Vector3((- transform.position.x + centerRightTopPosition.x) - boxCollider.size.x / 2, scoreTrans.localPosition.y, 1);
+        BoxCollider2D scoreCollider = scoreTrans.GetComponent<BoxCollider2D>();
+        scoreTrans.localPosition = new Vector3((- transform.position.x + topRightPosition.x) - scoreCollider.size.x / 2, scoreTrans.localPosition.y, 1);
 
         Transform optionsTrans = topBar.transform.Find("OptionsButton");
         BoxCollider optionsCollider = optionsTrans.GetComponent<BoxCollider>();
-        optionsTrans.localPosition = new Vector3((centerLeftTopPosition.x - transform.position.x) * optionsTrans.transform.localScale.x + distanceBarXOffset, optionsTrans.transform.localPosition.y, 1);
+        optionsTrans.localPosition = new Vector3((topLeftPosition.x - transform.position.x) * optionsTrans.transform.localScale.x + distanceBarXOffset, optionsTrans.transform.localPosition.y, 1);
 
         Transform distanceTrans = topBar.transform.Find("DistanceBar");
         BoxCollider distanceCollider = distanceTrans.GetComponent<BoxCollider>();
-        distanceTrans.localPosition = new Vector3((centerLeftTopPosition.x - transform.position.x) * 1 / distanceTrans.transform.localScale.x + distanceBarXOffset, distanceTrans.transform.localPosition.y, 1);
+        distanceTrans.localPosition = new Vector3((topLeftPosition.x - transform.position.x) * 1 / distanceTrans.transform.localScale.x + distanceBarXOffset, distanceTrans.transform.localPosition.y, 1);
 
         scoreTextMesh = scoreTrans.Find("ScoreStatText").GetComponent<EasyFontTextMesh>();
         timeTextMesh = topBar.transform.Find("TimeStat/TimeStatText").GetComponent<EasyFontTextMesh>();
@@ -90,7 +90,7 @@ public class TopBar : MonoBehaviour {
 
         GameEventManager.TriggerMonoStartedEvent(this.gameObject);
 
-        keypad.transform.position = new Vector3(centerRightTopPosition.x, bottomRight.y, keypad.transform.position.z);
+        keypad.transform.position = new Vector3(topRightPosition.x, bottomRight.y, keypad.transform.position.z);
 
     }
 
