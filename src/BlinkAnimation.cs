@@ -11,7 +11,7 @@ public class BlinkAnimation : MonoBehaviour {
     public void Start() {
         // Scale to one cell: 2 by 2 gives 0.5, 0.5; sharedMaterial changes reach all its
         // renderers.
-        Vector2 cellScale = new Vector2((float)1 / (float)columns, (float)1 / (float)rows);
+        Vector2 cellScale = new Vector2(1f / columns, 1f / rows);
         GetComponent<Renderer>().sharedMaterial.SetTextureScale("_MainTex", cellScale);
     }
 
@@ -29,12 +29,12 @@ public class BlinkAnimation : MonoBehaviour {
 			if (index >= rows*columns) {
 				index = 0;
                 shouldBlink = false;
-				Vector2 offset = new Vector2((float)index / (float)columns - index / columns, (index / columns) / (float)rows);
+				Vector2 offset = new Vector2((float)index / columns - index / columns, (index / columns) / (float)rows);
 				GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", offset);
             }
 			// Index 3, 2 columns, 2 rows: x = 1.5 - 1 = 0.5, y = 1 / 2 = 0.5.
-			Vector2 offset_ = new Vector2((float)index / (float)columns - index / columns, (index / columns) / (float)rows);
-			GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", offset_);
+			Vector2 cellOffset = new Vector2((float)index / columns - index / columns, (index / columns) / (float)rows);
+			GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", cellOffset);
         }
     }
 }

@@ -35,7 +35,7 @@ public class BurstParticleScript : MonoBehaviour {
     public void EmitAt(Vector3 position) {
         Debug.Log("Emit at");
         for (int i = 0; i < 360; i +=36) {
-            Vector3 pointOnCircle = new Vector3(0.5f*Mathf.Cos(0.017453292f*i), 0.5f*Mathf.Sin(0.017453292f*i), 0);
+            Vector3 pointOnCircle = new Vector3(0.5f*Mathf.Cos(Mathf.Deg2Rad*i), 0.5f*Mathf.Sin(Mathf.Deg2Rad*i), 0);
             Vector3 offset = pointOnCircle - position;
         }
     }

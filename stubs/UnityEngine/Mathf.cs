@@ -6,6 +6,7 @@ namespace UnityEngine
     /// <summary>Unity's float maths functions.</summary>
     public static class Mathf
     {
+        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
